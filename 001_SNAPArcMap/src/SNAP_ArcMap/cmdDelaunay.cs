@@ -1,0 +1,106 @@
+using System;
+using System.Runtime.InteropServices;
+using ESRI.ArcGIS.ADF.BaseClasses;
+using ESRI.ArcGIS.ADF.CATIDs;
+using ESRI.ArcGIS.Framework;
+
+
+namespace SNAP_ArcMap
+{
+    [Guid("b34ee3b2-8e3d-4751-bbf4-c9427eac28ae")]
+    [ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.None)]
+    [ProgId("SNAP_ArcMap.cmdDelaunay")]
+    public sealed class cmdDelaunay : BaseCommand
+    {
+        #region private membervariables
+        private ESRI.ArcGIS.Framework.IApplication m_application;
+        #endregion
+
+        #region COM Registration Function(s)
+        [ComVisible(false)]
+        [ComRegisterFunction()]
+        [System.Diagnostics.CodeAnalysis.SuppressMessage("ReSharper", "InconsistentNaming")]
+        static void RegisterFunction(Type registerType)
+        {
+            // Required for ArcGIS Component Category Registrar support
+            ArcGISCategoryRegistration(registerType);
+
+        }
+
+        [ComVisible(false)]
+        [ComUnregisterFunction()]
+        [System.Diagnostics.CodeAnalysis.SuppressMessage("ReSharper", "InconsistentNaming")]
+        static void UnregisterFunction(Type registerType)
+        {
+            // Required for ArcGIS Component Category Registrar support
+            ArcGISCategoryUnregistration(registerType);
+        }
+        #endregion
+
+        #region ArcGIS Component Category Registrar generated code
+        /// <summary>
+        /// Required method for ArcGIS Component Category registration -
+        /// Do not modify the contents of this method with the code editor.
+        /// </summary>
+        private static void ArcGISCategoryRegistration(Type registerType)
+        {
+            string regKey = string.Format("HKEY_CLASSES_ROOT\\CLSID\\{{{0}}}", registerType.GUID);
+            MxCommands.Register(regKey);
+        }
+        /// <summary>
+        /// Required method for ArcGIS Component Category unregistration -
+        /// Do not modify the contents of this method with the code editor.
+        /// </summary>
+        private static void ArcGISCategoryUnregistration(Type registerType)
+        {
+            string regKey = string.Format("HKEY_CLASSES_ROOT\\CLSID\\{{{0}}}", registerType.GUID);
+            MxCommands.Unregister(regKey);
+        }
+
+        #endregion
+
+        #region overwritten class
+        public cmdDelaunay()
+        {
+            m_category = "LORDATOR"; //localizable text 
+            m_caption = Properties.Resources.CMD_NDN_NAME;  //localizable text
+            m_message = Properties.Resources.CMD_NDN_NAME;  //localizable text 
+            m_toolTip = Properties.Resources.CMD_NDN_NAME;  //localizable text
+            //Name of command code
+            m_name = "LORDATOR_NetworkDelaunayDiagram";
+
+            try
+            {
+                m_bitmap = null;
+            }
+            catch (Exception ex)
+            {
+                System.Diagnostics.Trace.WriteLine(ex.Message, "Invalid Bitmap");
+            }
+        }
+        public override void OnCreate(object hook)
+        {
+            if (hook == null)
+                return;
+
+            m_application = hook as IApplication;
+
+            //Disable if it is not ArcMap
+            if (hook is ESRI.ArcGIS.ArcMapUI.IMxApplication)
+                m_enabled = true;
+            else
+                m_enabled = false;
+        }
+        public override void OnClick()
+        {
+            using (IBasicPoint loClass = new amDelaunay(m_application))
+            {
+                using (frmDelaunay frm = new frmDelaunay(loClass))
+                {
+                    frm.ShowDialog();
+                }
+            }
+        }
+        #endregion
+    }
+}
