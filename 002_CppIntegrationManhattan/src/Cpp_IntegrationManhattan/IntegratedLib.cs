@@ -1,6 +1,8 @@
 using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
+namespace SNAPLib
+{
 public partial class SNAPLib : IDisposable
 {
 	public unsafe SNAPLib()
@@ -331,4 +333,5 @@ public partial class SNAPLib : IDisposable
 		GC.SuppressFinalize(this);
 	}
 	private unsafe PSSNAP* PSSNAP_;
+}
 }

@@ -1,0 +1,227 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace SNAP.Tests
+{
+    /// <summary>
+    /// The engine's network core on small networks built here.
+    /// </summary>
+    public class EngineTests : IDisposable
+    {
+        private readonly string m_strDir = Path.Combine(Path.GetTempPath(), "snap_engine_" + Guid.NewGuid().ToString("N"));
+
+        public EngineTests() { Directory.CreateDirectory(m_strDir); }
+
+        public void Dispose() { Directory.Delete(m_strDir, true); }
+
+        /// <summary>Network from segments (x1, y1, x2, y2), all two-way unless blnUp is given per segment</summary>
+        private static SNAPLib.SNAPLib Network(double[][] arySegment, bool[] aryUp = null)
+        {
+            SNAPLib.SNAPLib lib = new SNAPLib.SNAPLib();
+            Assert.True(lib.SetBoundary(-1000, 1000, -1000, 1000, 0, 0, 0.001));
+            for (int i = 0; i < arySegment.Length; i++)
+            {
+                double[] s = arySegment[i];
+                double dblLen = Math.Sqrt((s[2] - s[0]) * (s[2] - s[0]) + (s[3] - s[1]) * (s[3] - s[1]));
+                lib.AddSegment(i + 1, aryUp != null && aryUp[i], dblLen, s[0], s[1], 0, s[2], s[3], 0);
+            }
+            Assert.True(lib.CreateIndex());
+            return lib;
+        }
+
+        /// <summary>A 3×3 grid of 100 m blocks</summary>
+        private static double[][] Grid()
+        {
+            List<double[]> lst = new List<double[]>();
+            for (int i = 0; i <= 2; i++)
+                for (int j = 0; j < 2; j++)
+                {
+                    lst.Add(new double[] { j * 100, i * 100, (j + 1) * 100, i * 100 });
+                    lst.Add(new double[] { i * 100, j * 100, i * 100, (j + 1) * 100 });
+                }
+            return lst.ToArray();
+        }
+
+        private static List<string[]> Records(Func<bool> fFirst, Func<bool> fEOL, Func<string> fGet, Func<bool> fNext)
+        {
+            List<string[]> lst = new List<string[]>();
+            for (fFirst(); !fEOL(); fNext()) lst.Add(fGet().Split(','));
+            return lst;
+        }
+
+        private static List<string[]> Segments(SNAPLib.SNAPLib lib)
+        {
+            return Records(lib.MoveFirstSegment, lib.EOLSegment, lib.GetRecordSegment, lib.MoveNextSegment);
+        }
+
+        private static double D(string str) { return double.Parse(str, CultureInfo.InvariantCulture); }
+
+        /// <summary>Reads a CSV the engine wrote: the header, then the rows</summary>
+        private List<string[]> Table(string strName)
+        {
+            string[] aryLine = File.ReadAllLines(Path.Combine(m_strDir, strName));
+            return aryLine.Select(l => l.Split(',')).ToList();
+        }
+
+        private double B2B(SNAPLib.SNAPLib lib, int intDirection, int intFrom, int intTo)
+        {
+            Assert.True(lib.OutputB2B(Path.Combine(m_strDir, "b2b.csv"), intDirection));
+            return D(Table("b2b.csv").Skip(1).Single(r => r[0] == intFrom.ToString() && r[2] == intTo.ToString())[4]);
+        }
+
+        [Fact]
+        public void B2BGivesShortestDistancesOnAGrid()
+        {
+            using (SNAPLib.SNAPLib lib = Network(Grid()))
+            {
+                lib.AddBasePoint(11, 0, 0, 0, 0, 0, 0);
+                lib.AddBasePoint(12, 200, 200, 0, 0, 0, 0);
+                lib.AddBasePoint(13, 50, -3, 0, 0, 0, 0);
+                Assert.True(lib.Devide());
+                Assert.True(lib.OutputB2B(Path.Combine(m_strDir, "b2b.csv"), 0));
+                List<string[]> lst = Table("b2b.csv");
+                Assert.Equal("FromFID,FromID,ToFID,ToID,Distance", string.Join(",", lst[0]));
+                Assert.Equal(7, lst.Count);     // header and the six ordered pairs
+                Assert.Equal(400.0, B2B(lib, 0, 0, 1), 6);
+                Assert.Equal(350.0, B2B(lib, 0, 2, 1), 6);
+                Assert.Equal(50.0, B2B(lib, 0, 2, 0), 6);
+            }
+        }
+
+        [Fact]
+        public void OneWayLinksAreHonouredOnlyWhenDirected()
+        {
+            // A square loop: bottom, right, top, left; the link from node (100,0) to (0,0) is drawn against the loop and flagged Up
+            double[][] arySquare = {
+                new double[] { 0, 0, 100, 0 }, new double[] { 100, 0, 100, 100 },
+                new double[] { 100, 100, 0, 100 }, new double[] { 0, 0, 0, 100 } };
+            bool[] aryUp = { false, false, false, true };
+            using (SNAPLib.SNAPLib lib = Network(arySquare, aryUp))
+            {
+                lib.AddBasePoint(1, 0, 0, 0, 0, 0, 0);
+                lib.AddBasePoint(2, 100, 0, 0, 0, 0, 0);
+                Assert.Equal(100.0, B2B(lib, 0, 1, 0), 6);
+                // directed: from (100,0) back to (0,0) only round the loop; 2 (inward) arrives already reversed, so it reads alike
+                Assert.Equal(300.0, B2B(lib, 1, 1, 0), 6);
+                Assert.Equal(300.0, B2B(lib, 2, 1, 0), 6);
+                Assert.Equal(100.0, B2B(lib, 1, 0, 1), 6);
+            }
+        }
+
+        [Fact]
+        public void PointsSnapToTheNearestLinkUnlessBeyondTheBuffer()
+        {
+            using (SNAPLib.SNAPLib lib = Network(Grid()))
+            {
+                lib.AddBasePoint(7, 50, 10, 0, 0, 2.5, 0);
+                lib.AddBasePoint(8, 150, 190, 0, 5, 0, 0);
+                lib.AddNonBasePoint(9, 120, 104, 0, 5, 0, 0);
+                List<string[]> lstAP = Records(lib.MoveFirstAP, lib.EOLAP, lib.GetRecordAP, lib.MoveNextAP);
+                List<string[]> lstNAP = Records(lib.MoveFirstNAP, lib.EOLNAP, lib.GetRecordNAP, lib.MoveNextNAP);
+                Assert.Equal(new[] { "7", "9" }, lstAP.Select(r => r[0]));
+                Assert.Equal(new[] { 50.0, 0.0 }, new[] { D(lstAP[0][1]), D(lstAP[0][2]) });
+                Assert.Equal(10.0, D(lstAP[0][7]), 6);
+                Assert.Equal(2.5, D(lstAP[0][8]), 6);
+                Assert.Equal(new[] { 120.0, 100.0 }, new[] { D(lstAP[1][1]), D(lstAP[1][2]) });
+                // 10 m from the grid with a 5 m buffer: left out as a non-access point where it stands
+                Assert.Equal("8", lstNAP.Single()[0]);
+                Assert.Equal(new[] { 150.0, 190.0, 2 }, new[] { D(lstNAP[0][1]), D(lstNAP[0][2]), D(lstNAP[0][4]) });
+            }
+        }
+
+        [Fact]
+        public void DevideSplitsLinksAtAccessPoints()
+        {
+            using (SNAPLib.SNAPLib lib = Network(new[] { new double[] { 0, 0, 100, 0 } }))
+            {
+                lib.AddBasePoint(1, 30, 5, 0, 0, 0, 0);
+                lib.AddBasePoint(2, 30, -5, 0, 0, 0, 0);
+                Assert.Single(Segments(lib));
+                Assert.True(lib.Devide());
+                List<string[]> lst = Segments(lib);
+                Assert.Equal(new[] { 30.0, 70.0 }, lst.Select(r => D(r[9])).OrderBy(d => d));
+                Assert.All(lst, r => Assert.Equal("1", r[12]));     // the feature's group number stays on both pieces
+                // both points share the one access node that joins the two pieces
+                List<string[]> lstAP = Records(lib.MoveFirstAP, lib.EOLAP, lib.GetRecordAP, lib.MoveNextAP);
+                Assert.Equal(lstAP[0][5], lstAP[1][5]);
+                Assert.Equal(2, int.Parse(lstAP[0][9]));
+            }
+        }
+
+        [Fact]
+        public void DisconnectedNetworkIsFoundAndClassified()
+        {
+            using (SNAPLib.SNAPLib lib = Network(new[] { new double[] { 0, 0, 100, 0 }, new double[] { 100, 0, 100, 50 }, new double[] { 300, 0, 400, 0 } }))
+            {
+                Assert.False(lib.CheckNetwork());
+                Assert.Equal(2, lib.CheckNetwork_GetNetworkCount());
+                Assert.True(lib.CheckNetwork_ClassifyNetwork());
+                List<string[]> lst = Segments(lib);
+                Assert.Equal(new[] { "1", "1", "2" }, lst.Select(r => r[11]));
+            }
+            using (SNAPLib.SNAPLib lib = Network(Grid()))
+                Assert.True(lib.CheckNetwork());
+        }
+
+        [Fact]
+        public void LinkBetweenTwoGeneratorsSplitsAtEqualDistance()
+        {
+            foreach (bool blnAdditive in new[] { false, true })
+                using (SNAPLib.SNAPLib lib = Network(new[] { new double[] { 0, 0, 100, 0 } }))
+                {
+                    lib.AddBasePoint(1, 0, 0, 0, 0, 0, 20);
+                    lib.AddBasePoint(2, 100, 0, 0, 0, 0, 0);
+                    Assert.True(lib.Devide());
+                    Assert.True(lib.CalcShortestPath(0, -1, blnAdditive));
+                    List<string[]> lst = Segments(lib);
+                    double dblSplit = blnAdditive ? 40 : 50;
+                    Assert.Equal(2, lst.Count);
+                    string[] aryOne = lst.Single(r => r[11] == "1");
+                    Assert.Equal(dblSplit, D(aryOne[4]), 6);
+                    Assert.Equal(100 - dblSplit, D(lst.Single(r => r[11] == "2")[9]), 6);
+                    Assert.All(lst, r => Assert.Equal("1", r[17]));
+                    string[] aryBP = Records(lib.MoveFirstBP, lib.EOLBP, lib.GetRecordBP, lib.MoveNextBP).Single();
+                    Assert.Equal(dblSplit, D(aryBP[1]), 6);
+                }
+        }
+
+        [Fact]
+        public void MaximumDistanceLeavesFartherPartsUnassigned()
+        {
+            using (SNAPLib.SNAPLib lib = Network(new[] { new double[] { 0, 0, 100, 0 }, new double[] { 100, 0, 200, 0 } }))
+            {
+                lib.AddBasePoint(5, 0, 0, 0, 0, 0, 0);
+                Assert.True(lib.CalcShortestPath(0, 130));
+                List<string[]> lst = Segments(lib);
+                Assert.Equal(130.0, lst.Where(r => r[17] == "1").Sum(r => D(r[9])), 6);
+                Assert.Equal("-1", lst.Single(r => r[17] == "0")[11]);
+                string[] aryFar = Records(lib.MoveFirstNP, lib.EOLNP, lib.GetRecordNP, lib.MoveNextNP).Single(r => D(r[1]) == 200);
+                Assert.Equal("", aryFar[5]);
+            }
+        }
+
+        [Fact]
+        public void B2NBTableHasEveryBaseAndNonBasePair()
+        {
+            using (SNAPLib.SNAPLib lib = Network(Grid()))
+            {
+                lib.AddBasePoint(1, 0, 0, 0, 0, 0, 0);
+                lib.AddBasePoint(2, 200, 0, 0, 0, 0, 0);
+                lib.AddNonBasePoint(31, 100, 150, 0, 0, 0, 0);
+                lib.AddNonBasePoint(32, 500, 500, 0, 10, 0, 0);
+                string strPath = Path.Combine(m_strDir, "b2nb.csv");
+                Assert.True(lib.OutputB2NB(strPath, 0));
+                List<string[]> lst = Table("b2nb.csv");
+                Assert.Equal("BaseFID,BaseID,NonBaseFID,NonBaseID,Distance", string.Join(",", lst[0]));
+                Assert.Equal(new[] { "250", "-1", "250", "-1" }, lst.Skip(1).Select(r => r[4]));
+                Assert.Equal(new[] { "1", "1", "2", "2" }, lst.Skip(1).Select(r => r[1]));
+                lib.Dispose();
+                lib.Dispose();
+            }
+        }
+    }
+}
