@@ -75,6 +75,7 @@ namespace SNAPLib
         private Dictionary<long, List<int>> m_dicIndex;
         private double m_dblIndexCell;
         private long[] m_aryIndexCell;     // 格子の範囲（XMin, XMax, YMin, YMax）
+        private double[] m_aryCumLength;   // リンク長の累積（ランダムポイント用）
 
         // ネットワークチェック
         private int m_intNetworkCount = -1;
@@ -243,6 +244,24 @@ namespace SNAPLib
             m_lstPoint.Add(pPoint);
             ClearResults();
             return true;
+        }
+
+        /// <summary>リンクの長さに比例した一様分布で，ネットワーク上にランダムなポイント（アクセス点そのもの）を作る</summary>
+        private PSPoint RandomPoint(Random rnd, bool blnBase, int lngID)
+        {
+            if (m_aryCumLength == null || m_aryCumLength.Length != m_lstLink.Count)
+            {
+                m_aryCumLength = new double[m_lstLink.Count];
+                for (int l = 0; l < m_lstLink.Count; l++) m_aryCumLength[l] = (l > 0 ? m_aryCumLength[l - 1] : 0.0) + m_lstLink[l].m_dblLength;
+            }
+            double dblAt = rnd.NextDouble() * m_aryCumLength[m_aryCumLength.Length - 1];
+            int intLink = Array.BinarySearch(m_aryCumLength, dblAt);
+            intLink = Math.Min(intLink < 0 ? ~intLink : intLink, m_lstLink.Count - 1);
+            PSPoint pPoint = new PSPoint { m_blnBase = blnBase, m_lngID = lngID, m_blnAccess = true, m_intLink = intLink };
+            double dblStart = m_aryCumLength[intLink] - m_lstLink[intLink].m_dblLength;
+            pPoint.m_dblT = m_lstLink[intLink].m_dblLength > 0 ? Math.Max(0.0, Math.Min(1.0, (dblAt - dblStart) / m_lstLink[intLink].m_dblLength)) : 0.0;
+            PointOnLink(intLink, pPoint.m_dblT, out pPoint.m_dblX, out pPoint.m_dblY, out pPoint.m_dblZ);
+            return pPoint;
         }
 
         /// <summary>ポイントの位置（リンク上の比率）を含む区間と区間上の比率</summary>
