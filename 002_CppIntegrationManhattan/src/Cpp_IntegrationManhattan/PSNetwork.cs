@@ -498,6 +498,7 @@ namespace SNAPLib
         /// </summary>
         public bool CalcShortestPath(int intDirection, double dblDistance, bool blUseAdditiveValue)
         {
+            m_intPathDirection = intDirection;
             List<KeyValuePair<int, double>>[] arySeeds = new List<KeyValuePair<int, double>>[m_lstPoint.Count];
             bool blnAny = false;
             for (int p = 0; p < m_lstPoint.Count; p++)
