@@ -48,8 +48,8 @@ namespace SNAP_ArcMap
             string defaultDBPath = rgstry.GetDefaultKey();
             rgstry.CloseSubKey();
 
-            txtOutputPath1.Text = defaultDBPath + @"\" + mDefaultFileNameSHPPolyline;
-            txtOutputPath2.Text = defaultDBPath + @"\" + mDefaultFileNameSHPPoint;
+            txtOutputPath1.Text = defaultDBPath + System.IO.Path.DirectorySeparatorChar + mDefaultFileNameSHPPolyline;
+            txtOutputPath2.Text = defaultDBPath + System.IO.Path.DirectorySeparatorChar + mDefaultFileNameSHPPoint;
         }
 
         #endregion
@@ -230,7 +230,7 @@ namespace SNAP_ArcMap
             {
                 string fileNames = svFileDlg.FileName;
                 string selectedFileName1 = svFileDlg.FileNames[0];
-                string filePath = fileNames.Substring(0, fileNames.LastIndexOf(@"\"));
+                string filePath = fileNames.Substring(0, fileNames.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
 
 
                 this.txtOutputPath1.Text = fileNames;
@@ -256,7 +256,7 @@ namespace SNAP_ArcMap
             {
                 string fileNames = svFileDlg.FileName;
                 string selectedFileName1 = svFileDlg.FileNames[0];
-                string filePath = fileNames.Substring(0, fileNames.LastIndexOf(@"\"));
+                string filePath = fileNames.Substring(0, fileNames.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
 
 
                 this.txtOutputPath2.Text = fileNames;

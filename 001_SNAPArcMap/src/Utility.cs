@@ -34,7 +34,7 @@ namespace SNAP_ArcMap
                                                 bool blnCheckSameFileName)
         {
             // ディレクトリ名とファイル名を取得
-            int intPos = strPath.LastIndexOf("\\");
+            int intPos = strPath.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
             strDir = strPath.Substring(0, intPos + 1);
             if (strDir.ToUpper() == "C:\\")
             {

@@ -45,9 +45,9 @@ namespace SNAP_ArcMap
             otpreg.CloseSubKey();
 
             // テキストボックスに初期値表示
-            this.txtOutputPath1.Text = strDefaultFilePath + "\\" + pvDefaultFileNameObservedValue;
-            this.txtOutputPath2.Text = strDefaultFilePath + "\\" + pvDefaultFileNameExpectedValue;
-            this.txtOutputPath3.Text = strDefaultFilePath + "\\" + pvDefaultFileNameGraphics;
+            this.txtOutputPath1.Text = strDefaultFilePath + System.IO.Path.DirectorySeparatorChar + pvDefaultFileNameObservedValue;
+            this.txtOutputPath2.Text = strDefaultFilePath + System.IO.Path.DirectorySeparatorChar + pvDefaultFileNameExpectedValue;
+            this.txtOutputPath3.Text = strDefaultFilePath + System.IO.Path.DirectorySeparatorChar + pvDefaultFileNameGraphics;
 
             // LocalCNNDCrossKFuncか調べる
             if (m_Local_CNND_CrossKFunc.GraphEnable == true)
@@ -312,7 +312,7 @@ namespace SNAP_ArcMap
             {
                 string strFile = this.svFileDlg.FileName;
                 string strFilePath = this.svFileDlg.FileNames[0];
-                int intPos = strFile.LastIndexOf("\\");
+                int intPos = strFile.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
                 string strDEFAULT_FILE_PATH = strFile.Substring(0, intPos);
                 this.txtOutputPath1.Text = strFile;
 
@@ -340,7 +340,7 @@ namespace SNAP_ArcMap
             {
                 string strFile = this.svFileDlg.FileName;
                 string strFilePath = this.svFileDlg.FileNames[0];
-                int intPos = strFile.LastIndexOf("\\");
+                int intPos = strFile.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
                 string strDEFAULT_FILE_PATH = strFile.Substring(0, intPos);
                 this.txtOutputPath2.Text = strFile;
 
@@ -368,7 +368,7 @@ namespace SNAP_ArcMap
             {
                 string strFile = this.svFileDlg.FileName;
                 string strFilePath = this.svFileDlg.FileNames[0];
-                int intPos = strFile.LastIndexOf("\\");
+                int intPos = strFile.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
                 string strDEFAULT_FILE_PATH = strFile.Substring(0, intPos);
                 this.txtOutputPath3.Text = strFile;
 

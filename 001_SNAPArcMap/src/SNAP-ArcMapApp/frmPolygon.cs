@@ -178,7 +178,7 @@ namespace SNAP_ArcMap
             PSCreg.OpenSubKey();
             string DefaultPath = PSCreg.GetDefaultKey();
             PSCreg.CloseSubKey();
-            this.txtOutputPath1.Text = DefaultPath + "\\" + this.pvDefaultFileNameSHPPolyline;
+            this.txtOutputPath1.Text = DefaultPath + System.IO.Path.DirectorySeparatorChar + this.pvDefaultFileNameSHPPolyline;
 
         }
         private void frmPolygon_Load(object sender, EventArgs e)
@@ -243,7 +243,7 @@ namespace SNAP_ArcMap
             {
                 string chosedFilePath = svFileDlg.FileName;
                 string chosedFileName = svFileDlg.FileNames[0];
-                string chosedPath = chosedFilePath.Substring(0, chosedFilePath.LastIndexOf("\\"));
+                string chosedPath = chosedFilePath.Substring(0, chosedFilePath.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
                 txtOutputPath1.Text = chosedFilePath;
                 PSCreg.SetDefaultPath(chosedPath); 
                 PSCreg.SetDefaultKey();                

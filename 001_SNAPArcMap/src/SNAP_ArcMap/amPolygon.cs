@@ -340,7 +340,7 @@ namespace SNAP_ArcMap
             //初期化
             m_pStepProgressor.Position = 0;
 
-            SNAPLib loSNAP = new SNAPLib();
+            SNAPLib.SNAPLib loSNAP = new SNAPLib.SNAPLib();
 
             try
             {

@@ -112,19 +112,19 @@ namespace SNAP_ArcMap
             {
                 //解放処理
                 if (pZAware != null)
-                    Marshal.ReleaseComObject(pZAware);
+                    if (Marshal.IsComObject(pZAware)) Marshal.ReleaseComObject(pZAware);
                 if (pPoint != null)
-                    Marshal.ReleaseComObject(pPoint);
+                    if (Marshal.IsComObject(pPoint)) Marshal.ReleaseComObject(pPoint);
                 if (pField != null)
-                    Marshal.ReleaseComObject(pField);
+                    if (Marshal.IsComObject(pField)) Marshal.ReleaseComObject(pField);
                 if (pFields != null)
-                    Marshal.ReleaseComObject(pFields);
+                    if (Marshal.IsComObject(pFields)) Marshal.ReleaseComObject(pFields);
                 if (pFeatureBuffer != null)
-                    Marshal.ReleaseComObject(pFeatureBuffer);
+                    if (Marshal.IsComObject(pFeatureBuffer)) Marshal.ReleaseComObject(pFeatureBuffer);
                 if (pFeatureCursor != null)
-                    Marshal.ReleaseComObject(pFeatureCursor);
+                    if (Marshal.IsComObject(pFeatureCursor)) Marshal.ReleaseComObject(pFeatureCursor);
                 if (prt_FeatureClass != null)
-                    Marshal.ReleaseComObject(prt_FeatureClass);
+                    if (Marshal.IsComObject(prt_FeatureClass)) Marshal.ReleaseComObject(prt_FeatureClass);
 
                 //Shapeファイルの再作成（プロパティを削除したため）
                 cmmnFunction.DeleteSameFile(prt_strDir, prt_strFileName);

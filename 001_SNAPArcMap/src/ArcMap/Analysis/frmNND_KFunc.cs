@@ -346,9 +346,9 @@ namespace SNAP_ArcMap
             string strDefaultKey = pPSControlRegister.GetDefaultKey();
             pPSControlRegister.CloseSubKey();
 
-            txtOutputPath1.Text = strDefaultKey + @"\" + pvDefaultFileNameObservedValue + ".csv";
-            txtOutputPath2.Text = strDefaultKey + @"\" + pvDefaultFileNameExpectedValue + ".csv";
-            txtOutputPath3.Text = strDefaultKey + @"\" + pvDefaultFileNameGraphics + ".R";
+            txtOutputPath1.Text = strDefaultKey + System.IO.Path.DirectorySeparatorChar + pvDefaultFileNameObservedValue + ".csv";
+            txtOutputPath2.Text = strDefaultKey + System.IO.Path.DirectorySeparatorChar + pvDefaultFileNameExpectedValue + ".csv";
+            txtOutputPath3.Text = strDefaultKey + System.IO.Path.DirectorySeparatorChar + pvDefaultFileNameGraphics + ".R";
         }
 
         #region イベント
@@ -560,7 +560,7 @@ namespace SNAP_ArcMap
             {
                 string strFile = svFileDlg.FileName;
                 string strFileName = svFileDlg.FileNames[0];
-                string strDir = strFile.Substring(0, strFile.LastIndexOf(@"\"));
+                string strDir = strFile.Substring(0, strFile.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
 
                 txtOutputPath1.Text = strFile;
                 pPSControlRegister.SetDefaultPath(strDir);
@@ -592,7 +592,7 @@ namespace SNAP_ArcMap
             {
                 string strFile = svFileDlg.FileName;
                 string strFileName = svFileDlg.FileNames[0];
-                string strDir = strFile.Substring(0, strFile.LastIndexOf(@"\"));
+                string strDir = strFile.Substring(0, strFile.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
 
                 txtOutputPath2.Text = strFile;
                 pPSControlRegister.SetDefaultPath(strDir);
@@ -623,7 +623,7 @@ namespace SNAP_ArcMap
             {
                 string strFile = svFileDlg.FileName;
                 string strFileName = svFileDlg.FileNames[0];
-                string strDir = strFile.Substring(0, strFile.LastIndexOf(@"\"));
+                string strDir = strFile.Substring(0, strFile.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
 
                 txtOutputPath3.Text = strFile;
                 pPSControlRegister.SetDefaultPath(strDir);

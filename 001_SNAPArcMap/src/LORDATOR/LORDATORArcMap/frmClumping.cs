@@ -26,7 +26,7 @@ namespace SNAP_ArcMap
             reg.OpenSubKey();
             string strPath = reg.GetDefaultKey();
             reg.CloseSubKey();
-            this.txtOutputPath1.Text = strPath + @"\" + pvDefaultFileName + @".csv";
+            this.txtOutputPath1.Text = strPath + System.IO.Path.DirectorySeparatorChar + pvDefaultFileName + @".csv";
         }
 
         private void frmClumping_Load(object sender, EventArgs e)
@@ -123,7 +123,7 @@ namespace SNAP_ArcMap
             {
                 string strFullName = this.svFileDlg.FileName;                        //full path
                 string strName = this.svFileDlg.FileNames[0];
-                string strFolder = strFullName.Substring(0, strFullName.LastIndexOf(@"\"));      //directory
+                string strFolder = strFullName.Substring(0, strFullName.LastIndexOf(System.IO.Path.DirectorySeparatorChar));      //directory
 
 
                 this.txtOutputPath1.Text = strFullName;

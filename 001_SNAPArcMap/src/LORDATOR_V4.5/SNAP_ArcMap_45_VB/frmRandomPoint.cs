@@ -120,7 +120,7 @@ namespace SNAP_ArcMap
             pRegister.CloseSubKey();
 
             //初期値のセット
-            this.txtOutputPath1.Text = strDefaultKey  + "\\" + pvDefaultFileNameSHPPoint;
+            this.txtOutputPath1.Text = strDefaultKey  + System.IO.Path.DirectorySeparatorChar + pvDefaultFileNameSHPPoint;
 
         }
 
@@ -202,7 +202,7 @@ namespace SNAP_ArcMap
             {
                 string strFilePath = this.svFileDlg.FileName;// ファイル名+拡張子
                 string strFileName = this.svFileDlg.FileNames[0];//指定したファイル名
-                string strFolderName = strFilePath.Substring(0, strFilePath.LastIndexOf("\\"));
+                string strFolderName = strFilePath.Substring(0, strFilePath.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
 
                 this.txtOutputPath1.Text = strFilePath;
 

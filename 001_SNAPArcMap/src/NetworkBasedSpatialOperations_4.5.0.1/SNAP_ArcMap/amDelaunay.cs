@@ -215,7 +215,7 @@ namespace SNAP_ArcMap
             IStepProgressor pStepProgressor = pStatusBar.ProgressBar;
             pStepProgressor.Position = 0;
 
-            SNAPLib lib = new SNAPLib();
+            SNAPLib.SNAPLib lib = new SNAPLib.SNAPLib();
 
             try
             {

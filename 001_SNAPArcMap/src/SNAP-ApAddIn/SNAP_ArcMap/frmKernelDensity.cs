@@ -38,8 +38,8 @@ namespace SNAP_ArcMap
             string DefaultPath = PSCreg.GetDefaultKey();            
             PSCreg.CloseSubKey();
 
-            this.txtOutputPath1.Text = DefaultPath + "\\" + this.pvDefaultFileNameSHPPolyline;
-            this.txtOutputPath2.Text = DefaultPath + "\\" + this.pvDefaultFileNameSHPPoint;
+            this.txtOutputPath1.Text = DefaultPath + System.IO.Path.DirectorySeparatorChar + this.pvDefaultFileNameSHPPolyline;
+            this.txtOutputPath2.Text = DefaultPath + System.IO.Path.DirectorySeparatorChar + this.pvDefaultFileNameSHPPoint;
                                         
         }
         private void frmKernelDensity_Load(object sender, EventArgs e)
@@ -169,7 +169,7 @@ namespace SNAP_ArcMap
             {
                 string chosedFilePath = svFileDlg.FileName;
                 string chosedFileName = svFileDlg.FileNames[0];
-                string chosedPath = chosedFilePath.Substring(0, chosedFilePath.LastIndexOf("\\"));
+                string chosedPath = chosedFilePath.Substring(0, chosedFilePath.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
                 txtOutputPath1.Text = chosedFilePath;
                 PSCreg.SetDefaultPath(chosedPath);
                 PSCreg.SetDefaultKey();
@@ -193,7 +193,7 @@ namespace SNAP_ArcMap
             {
                 string chosedFilePath = svFileDlg.FileName;
                 string chosedFileName = svFileDlg.FileNames[0];
-                string chosedPath = chosedFilePath.Substring(0, chosedFilePath.LastIndexOf("\\"));
+                string chosedPath = chosedFilePath.Substring(0, chosedFilePath.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
                 txtOutputPath2.Text = chosedFilePath;
                 PSCreg.SetDefaultPath(chosedPath);
                 PSCreg.SetDefaultKey();

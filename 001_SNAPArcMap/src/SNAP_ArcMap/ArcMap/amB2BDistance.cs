@@ -311,7 +311,7 @@ namespace SNAP_ArcMap
             IStepProgressor pSetpProgressor = pStatusBar.ProgressBar;
             pSetpProgressor.Position = 0;
 
-            SNAPLib pSNAPLib = new SNAPLib();
+            SNAPLib.SNAPLib pSNAPLib = new SNAPLib.SNAPLib();
 
             try
             {
@@ -412,7 +412,7 @@ namespace SNAP_ArcMap
                 pStatusBar.StepProgressBar();
                 // "全ノード間距離(B2B距離)ファイルを作成しています。"
                 pStatusBar.set_Message(0, Properties.Resources.MSG_141);
-                string strB2B_Path = m_strDir1 + "\\" + m_strFileName1 + ".csv";
+                string strB2B_Path = m_strDir1 + System.IO.Path.DirectorySeparatorChar + m_strFileName1 + ".csv";
                 if (pSNAPLib.OutputB2B(strB2B_Path, m_intDirection) == false)
                 {
                     MessageBox.Show(Properties.Resources.MSG_56, "Error",

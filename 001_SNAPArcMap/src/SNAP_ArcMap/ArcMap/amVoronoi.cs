@@ -355,7 +355,7 @@ namespace SNAP_ArcMap
             IStepProgressor pSetpProgressor = pStatusBar.ProgressBar;
             pSetpProgressor.Position = 0;
 
-            SNAPLib pSNAPLib = new SNAPLib();
+            SNAPLib.SNAPLib pSNAPLib = new SNAPLib.SNAPLib();
 
             try
             {

@@ -11,14 +11,14 @@ using ESRI.ArcGIS.Geometry;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.ArcMapUI;
 
-namespace SNAP_ArcMap.Resources
+namespace SNAP_ArcMap
 {
 	/// <summary>
 	/// Summary description for cmdLocalCNND.
 	/// </summary>
 	[Guid("74675974-cf8f-42a4-a265-5dbbd0438484")]
 	[ClassInterface(ClassInterfaceType.None)]
-	[ProgId("SNAP_ArcMap.Resources.cmdLocalCNND")]
+	[ProgId("SNAP_ArcMap.cmdLocalCNND")]
 	public sealed class cmdLocalCNND : BaseCommand
 	{
         private IApplication m_application;

@@ -64,9 +64,9 @@ namespace SNAP_ArcMap
 
             psRegister.CloseSubKey();
 
-            txtOutputPath1.Text = strDir + "\\" + pvDefaultFileNameObservedValue + ".csv";
-            txtOutputPath2.Text = strDir + "\\" + pvDefaultFileNameExpectedValue + ".csv";
-            txtOutputPath3.Text = strDir + "\\" + pvDefaultFileNameGraphics + ".R";
+            txtOutputPath1.Text = strDir + System.IO.Path.DirectorySeparatorChar + pvDefaultFileNameObservedValue + ".csv";
+            txtOutputPath2.Text = strDir + System.IO.Path.DirectorySeparatorChar + pvDefaultFileNameExpectedValue + ".csv";
+            txtOutputPath3.Text = strDir + System.IO.Path.DirectorySeparatorChar + pvDefaultFileNameGraphics + ".R";
         }
 
 		/// 使用されているリソースに後処理を実行します。
@@ -583,7 +583,7 @@ namespace SNAP_ArcMap
             {
                 string fileName = svFileDlg.FileName;
                 string firstFileName = svFileDlg.FileNames[0];
-                string dir = fileName.Substring(0, fileName.LastIndexOf("\\"));
+                string dir = fileName.Substring(0, fileName.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
                 txtOutputPath1.Text = fileName;
 
                 psRegister.SetDefaultPath(dir);
@@ -611,7 +611,7 @@ namespace SNAP_ArcMap
             {
                 string fileName = svFileDlg.FileName;
                 string firstFileName = svFileDlg.FileNames[0];
-                string dir = fileName.Substring(0, fileName.LastIndexOf("\\"));
+                string dir = fileName.Substring(0, fileName.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
                 txtOutputPath2.Text = fileName;
 
                 psRegister.SetDefaultPath(dir);
@@ -639,7 +639,7 @@ namespace SNAP_ArcMap
             {
                 string fileName = svFileDlg.FileName;
                 string firstFileName = svFileDlg.FileNames[0];
-                string dir = fileName.Substring(0, fileName.LastIndexOf("\\"));
+                string dir = fileName.Substring(0, fileName.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
                 txtOutputPath3.Text = fileName;
 
                 psRegister.SetDefaultPath(dir);

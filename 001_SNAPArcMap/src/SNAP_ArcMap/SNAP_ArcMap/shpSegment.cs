@@ -231,29 +231,29 @@ namespace SNAP_ArcMap
             finally
             {
                 if (pZAware != null)
-                    Marshal.ReleaseComObject(pZAware);
+                    if (Marshal.IsComObject(pZAware)) Marshal.ReleaseComObject(pZAware);
 
                 if (pEToPoint != null)
-                    Marshal.ReleaseComObject(pEToPoint);
+                    if (Marshal.IsComObject(pEToPoint)) Marshal.ReleaseComObject(pEToPoint);
 
                 if (pSFromPoint != null)
-                    Marshal.ReleaseComObject(pSFromPoint);
+                    if (Marshal.IsComObject(pSFromPoint)) Marshal.ReleaseComObject(pSFromPoint);
 
                 if (pPolyline != null)
-                    Marshal.ReleaseComObject(pPolyline);
+                    if (Marshal.IsComObject(pPolyline)) Marshal.ReleaseComObject(pPolyline);
 
                 if (flds != null)
-                    Marshal.ReleaseComObject(flds);
+                    if (Marshal.IsComObject(flds)) Marshal.ReleaseComObject(flds);
 
                 if (ftrBuffer != null)
-                    Marshal.ReleaseComObject(ftrBuffer);
+                    if (Marshal.IsComObject(ftrBuffer)) Marshal.ReleaseComObject(ftrBuffer);
 
                 // release
                 if (ftrCursor != null)
-                    Marshal.ReleaseComObject(ftrCursor);
+                    if (Marshal.IsComObject(ftrCursor)) Marshal.ReleaseComObject(ftrCursor);
 
                 if (prt_FeatureClass != null)
-                    Marshal.ReleaseComObject(prt_FeatureClass);
+                    if (Marshal.IsComObject(prt_FeatureClass)) Marshal.ReleaseComObject(prt_FeatureClass);
 
                 // delete old file
                 cmmnFunction.DeleteSameFile(prt_strDir, prt_strFileName);
@@ -429,7 +429,7 @@ namespace SNAP_ArcMap
             finally
             {
                 if (pFeatureCursor != null)
-                    Marshal.ReleaseComObject(pFeatureCursor);
+                    if (Marshal.IsComObject(pFeatureCursor)) Marshal.ReleaseComObject(pFeatureCursor);
             }
         }
 
@@ -527,7 +527,7 @@ namespace SNAP_ArcMap
             finally
             {
                 if (pFeatureCursor != null)
-                    Marshal.ReleaseComObject(pFeatureCursor);
+                    if (Marshal.IsComObject(pFeatureCursor)) Marshal.ReleaseComObject(pFeatureCursor);
             }
         }
 

@@ -13,6 +13,7 @@ using ESRI.ArcGIS.esriSystem;
 
 namespace SNAP_ArcMap
 {
+    using SNAPLib = global::SNAPLib.SNAPLib;
     class cmmnArcMap
     {
         private static double pvVertexTolerance;
@@ -27,6 +28,14 @@ namespace SNAP_ArcMap
             pvVertexTolerance = cr.GetVertexTolerance();
 
             cr.CloseSubKey();
+        }
+
+        /// <summary>
+        /// Vertex共有設定を変える（設定画面で保存したとき，次の解析から使う）
+        /// </summary>
+        public static void SetVertexTolerance(double dblVertexTolerance)
+        {
+            pvVertexTolerance = dblVertexTolerance;
         }
 
         /// <summary>
@@ -367,7 +376,7 @@ namespace SNAP_ArcMap
             }
             finally
             {
-                if (pFeatureCursor != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(pFeatureCursor);
+                if (pFeatureCursor != null) if (System.Runtime.InteropServices.Marshal.IsComObject(pFeatureCursor)) System.Runtime.InteropServices.Marshal.ReleaseComObject(pFeatureCursor);
             }
         }
 
@@ -519,7 +528,7 @@ namespace SNAP_ArcMap
             }
             finally
             {
-                if (pFeatureCursor != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(pFeatureCursor);
+                if (pFeatureCursor != null) if (System.Runtime.InteropServices.Marshal.IsComObject(pFeatureCursor)) System.Runtime.InteropServices.Marshal.ReleaseComObject(pFeatureCursor);
             }
         }
 
@@ -654,8 +663,26 @@ namespace SNAP_ArcMap
             }
             finally
             {
-                if (pFeatureCursor != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(pFeatureCursor);
+                if (pFeatureCursor != null) if (System.Runtime.InteropServices.Marshal.IsComObject(pFeatureCursor)) System.Runtime.InteropServices.Marshal.ReleaseComObject(pFeatureCursor);
             }
+        }
+
+        /// <summary>
+        /// SetPoint(Basic Node, no additive value)
+        /// </summary>
+        public static bool SetPoint(string strLayerName, string strGroupNoFieldName, double dblBuffer,
+                                            ESRI.ArcGIS.Carto.IMap pMap, SNAPLib snap)
+        {
+            return SetPoint(strLayerName, strGroupNoFieldName, dblBuffer, pMap, snap, 0, null);
+        }
+
+        /// <summary>
+        /// SetPoint(Observed Value, no additive value)
+        /// </summary>
+        public static bool SetPoint(string strLayerName, string strGroupNoFieldName, string strObservedValueFieldName,
+                                            double dblBuffer, ESRI.ArcGIS.Carto.IMap pMap, SNAPLib snap)
+        {
+            return SetPoint(strLayerName, strGroupNoFieldName, strObservedValueFieldName, dblBuffer, pMap, snap, null);
         }
 
         /// <summary>
@@ -998,7 +1025,7 @@ namespace SNAP_ArcMap
         /// <remarks></remarks>
         private static string delyen(string strDir)
         {
-            int intDirEn = strDir.LastIndexOf("\\", strDir.Length - 1, 1);
+            int intDirEn = strDir.LastIndexOf(System.IO.Path.DirectorySeparatorChar, strDir.Length - 1, 1);
 
             if (intDirEn > 0)
             {

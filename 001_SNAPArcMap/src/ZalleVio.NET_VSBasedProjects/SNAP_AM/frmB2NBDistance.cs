@@ -237,7 +237,7 @@ namespace SNAP_ArcMap
             string CommonFldName = PSControlRegister.GetDefaultKey();
             PSControlRegister.CloseSubKey();
 
-            this.txtOutputPath1.Text = CommonFldName + "\\" + pvDefaultFileName + ".csv";
+            this.txtOutputPath1.Text = CommonFldName + System.IO.Path.DirectorySeparatorChar + pvDefaultFileName + ".csv";
 
         }
 
@@ -376,7 +376,7 @@ namespace SNAP_ArcMap
                 string FolderName1 = this.svFileDlg.FileNames[0];
                 string strFolderName;
 
-                int index = strFilename.LastIndexOf("\\");
+                int index = strFilename.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
                 strFolderName = strFilename.Substring(0, index);
 
 

@@ -28,8 +28,8 @@ namespace SNAP_ArcMap
 			pReg.OpenSubKey();
 			string defPath = pReg.GetDefaultKey();
 			pReg.CloseSubKey();
-			txtOutputPath1.Text = defPath + @"\" + pvDefaultFileNameSHPPolyline;
-			txtOutputPath2.Text = defPath + @"\" + pvDefaultFileNameSHPPoint;
+			txtOutputPath1.Text = defPath + System.IO.Path.DirectorySeparatorChar + pvDefaultFileNameSHPPolyline;
+			txtOutputPath2.Text = defPath + System.IO.Path.DirectorySeparatorChar + pvDefaultFileNameSHPPoint;
 		}
 
 		private void btnExecute_Click(object sender, EventArgs e)
@@ -170,7 +170,7 @@ namespace SNAP_ArcMap
 			{
 				string str = svFileDlg.FileName;
 				string str2 = svFileDlg.FileNames[0];
-				string str1 = str.Substring(0, str.LastIndexOf(@"\"));
+				string str1 = str.Substring(0, str.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
 				txtOutputPath1.Text = str;
 
 				//デフォルトパス記録
@@ -200,7 +200,7 @@ namespace SNAP_ArcMap
 			{
 				string str = svFileDlg.FileName;
 				string str2 = svFileDlg.FileNames[0];
-				string str1 = str.Substring(0, str.LastIndexOf(@"\"));
+				string str1 = str.Substring(0, str.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
 				txtOutputPath2.Text = str;
 
 				//デフォルトパス記録

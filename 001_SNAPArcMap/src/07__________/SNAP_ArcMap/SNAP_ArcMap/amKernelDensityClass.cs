@@ -399,7 +399,7 @@ namespace SNAP_ArcMap
             pStatusBar.StepProgressBar();
             pStatusBar.set_Message(0, Properties.Resources.MSG_195);
 
-            SNAPLib clsSL = new SNAPLib();
+            SNAPLib.SNAPLib clsSL = new SNAPLib.SNAPLib();
             System.Windows.Forms.DialogResult answer;
 
             try

@@ -398,7 +398,7 @@ namespace SNAP_ArcMap
                 pStatusBar.StepProgressBar();
                 pStatusBar.set_Message(0, Resources.MSG_151);
 
-                string strCsvPath = m_strDir1 + "\\" + m_strFileName1 + ".csv";
+                string strCsvPath = m_strDir1 + System.IO.Path.DirectorySeparatorChar + m_strFileName1 + ".csv";
 
                 if (pSNAPLib.OutputB2NB(strCsvPath, m_intDirection) == false)
                 {

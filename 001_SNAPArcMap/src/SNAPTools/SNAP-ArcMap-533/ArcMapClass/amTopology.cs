@@ -252,7 +252,7 @@ namespace SNAP_ArcMap
 				//Output a csv file of segment
                 sBar.StepProgressBar();
                 sBar.set_Message(0, Resources.MSG_207);
-				if (!pTopology.OutputSegment(m_strDir1 + @"\" + m_strFileName1 + ".csv")) 
+				if (!pTopology.OutputSegment(m_strDir1 + System.IO.Path.DirectorySeparatorChar + m_strFileName1 + ".csv")) 
 				{
 					MessageBox.Show(Resources.MSG_100, "Error",
 						MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -262,7 +262,7 @@ namespace SNAP_ArcMap
 				//Output a csv file of node
                 sBar.StepProgressBar();
                 sBar.set_Message(0, Resources.MSG_208);
-				if (!pTopology.OutputNode(m_strDir2 + @"\" + m_strFileName2 + ".csv")) 
+				if (!pTopology.OutputNode(m_strDir2 + System.IO.Path.DirectorySeparatorChar + m_strFileName2 + ".csv")) 
 				{
 					MessageBox.Show(Resources.MSG_101, "Error",
 						MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -272,7 +272,7 @@ namespace SNAP_ArcMap
                 // Output a csv file of segment's link information
                 sBar.StepProgressBar();
                 sBar.set_Message(0, Resources.MSG_251);
-                if (!pTopology.OutputLink(m_strDir3 + @"\" + m_strFileName3 + ".csv"))
+                if (!pTopology.OutputLink(m_strDir3 + System.IO.Path.DirectorySeparatorChar + m_strFileName3 + ".csv"))
                 {
                     MessageBox.Show(Resources.MSG_250, "Error",
                         MessageBoxButtons.OK, MessageBoxIcon.Exclamation);

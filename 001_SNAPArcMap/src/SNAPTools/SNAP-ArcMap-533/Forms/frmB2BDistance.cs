@@ -26,7 +26,7 @@ namespace SNAP_ArcMap
             string DefaultPath; //DefaultKey
             DefaultPath = m_PSControlRegister.GetDefaultKey();
             m_PSControlRegister.CloseSubKey();
-            txtOutputPath1.Text = DefaultPath + @"\" + pvDefaultFileName + ".csv";
+            txtOutputPath1.Text = DefaultPath + System.IO.Path.DirectorySeparatorChar + pvDefaultFileName + ".csv";
         }
 
         
@@ -135,7 +135,7 @@ namespace SNAP_ArcMap
                 string strOutputPath = svFileDlg.FileName;
                 string strFileName = svFileDlg.FileNames[0];
                 string strDir;
-                strDir = strOutputPath.Substring(0, strOutputPath.LastIndexOf(@"\"));
+                strDir = strOutputPath.Substring(0, strOutputPath.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
                 txtOutputPath1.Text = strOutputPath;
 
                 button1.SetDefaultPath(strDir);

@@ -14,6 +14,7 @@ using ESRI.ArcGIS.esriSystem;
 //2010/04/05
 namespace SNAP_ArcMap
 {
+    using SNAPLib = global::SNAPLib.SNAPLib;
     internal class amCNND_CrossKFunc : ICNND_CrossKFunc, INonBasicPoint, IBasicPoint, INetwork, IDisposable
     {
         #region Fields

@@ -46,9 +46,9 @@ namespace SNAP_ArcMap
 			string pvDefaultPath=reg.GetDefaultKey();
 			reg.CloseSubKey();
 
-			txtOutputPath1.Text=pvDefaultPath +"\\"+pvDefaultFileNameSHPPolyline;
-			txtOutputPath2.Text=pvDefaultPath +"\\"+pvDefaultFileNameSHPPoint;
-			txtOutputPath3.Text=pvDefaultPath +"\\"+pvDefaultFileNameLink;
+			txtOutputPath1.Text=pvDefaultPath +System.IO.Path.DirectorySeparatorChar+pvDefaultFileNameSHPPolyline;
+			txtOutputPath2.Text=pvDefaultPath +System.IO.Path.DirectorySeparatorChar+pvDefaultFileNameSHPPoint;
+			txtOutputPath3.Text=pvDefaultPath +System.IO.Path.DirectorySeparatorChar+pvDefaultFileNameLink;
 
 		}
 
@@ -194,7 +194,7 @@ namespace SNAP_ArcMap
 				fileNames = svFileDlg.FileNames;
 
 				// The output directory path
-				string outdir = outpath.Substring(0, outpath.LastIndexOf("\\")); 
+				string outdir = outpath.Substring(0, outpath.LastIndexOf(System.IO.Path.DirectorySeparatorChar)); 
 
 				this.txtOutputPath1.Text=outpath;
 
@@ -229,7 +229,7 @@ namespace SNAP_ArcMap
 				string[] fileNames;
 				fileNames = svFileDlg.FileNames;
 
-				string outdir = outpath.Substring(0, outpath.LastIndexOf("\\")); 
+				string outdir = outpath.Substring(0, outpath.LastIndexOf(System.IO.Path.DirectorySeparatorChar)); 
 
 				this.txtOutputPath2.Text=outpath;
 
@@ -262,7 +262,7 @@ namespace SNAP_ArcMap
 				string[] fileNames;
 				fileNames = svFileDlg.FileNames;
 
-				string outdir = outpath.Substring(0, outpath.LastIndexOf("\\")); 
+				string outdir = outpath.Substring(0, outpath.LastIndexOf(System.IO.Path.DirectorySeparatorChar)); 
 
 				this.txtOutputPath3.Text=outpath;
 

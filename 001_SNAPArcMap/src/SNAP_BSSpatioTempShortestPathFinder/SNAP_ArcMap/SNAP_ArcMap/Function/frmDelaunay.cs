@@ -36,8 +36,8 @@ namespace SNAP_ArcMap
             string strPath = pRegister.GetDefaultKey();
             pRegister.CloseSubKey();
 
-            this.txtOutputPath1.Text = strPath + "\\" + this.pvDefaultFileNameSHPPolyline;
-            this.txtOutputPath2.Text = strPath + "\\" + this.pvDefaultFileNameSHPPoint;
+            this.txtOutputPath1.Text = strPath + System.IO.Path.DirectorySeparatorChar + this.pvDefaultFileNameSHPPolyline;
+            this.txtOutputPath2.Text = strPath + System.IO.Path.DirectorySeparatorChar + this.pvDefaultFileNameSHPPoint;
         }
         private void frmDelaunay_Load(object sender, System.EventArgs e)
         {
@@ -156,7 +156,7 @@ namespace SNAP_ArcMap
                 string strFilePath = svFileDlg.FileName;
                 string strFileName = svFileDlg.FileNames[0];
 
-                string strTempDirPath = strFilePath.Substring(0, strFilePath.LastIndexOf("\\"));
+                string strTempDirPath = strFilePath.Substring(0, strFilePath.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
 
                 this.txtOutputPath1.Text = strFilePath;
 
@@ -183,7 +183,7 @@ namespace SNAP_ArcMap
                 string strFilePath = svFileDlg.FileName;
                 string strFileName = svFileDlg.FileNames[0];
 
-                string strTempDirPath = strFilePath.Substring(0, strFilePath.LastIndexOf("\\"));
+                string strTempDirPath = strFilePath.Substring(0, strFilePath.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
 
                 this.txtOutputPath2.Text = strFilePath;
 

@@ -222,36 +222,36 @@ namespace SNAP_ArcMap
             {
                 if (pZAware != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(pZAware);
+                    if (System.Runtime.InteropServices.Marshal.IsComObject(pZAware)) System.Runtime.InteropServices.Marshal.ReleaseComObject(pZAware);
                     pZAware = null;
                 }
                 if (pPoint != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(pPoint);
+                    if (System.Runtime.InteropServices.Marshal.IsComObject(pPoint)) System.Runtime.InteropServices.Marshal.ReleaseComObject(pPoint);
                     pPoint = null;
                 }
                 if (pField != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(pField);
+                    if (System.Runtime.InteropServices.Marshal.IsComObject(pField)) System.Runtime.InteropServices.Marshal.ReleaseComObject(pField);
                 }
                 if (pFields != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(pFields);
+                    if (System.Runtime.InteropServices.Marshal.IsComObject(pFields)) System.Runtime.InteropServices.Marshal.ReleaseComObject(pFields);
                     pFields = null;
                 }
                 if (pFeatureBuffer != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(pFeatureBuffer);
+                    if (System.Runtime.InteropServices.Marshal.IsComObject(pFeatureBuffer)) System.Runtime.InteropServices.Marshal.ReleaseComObject(pFeatureBuffer);
                     pFeatureBuffer = null;
                 }
                 if (pFeatureCursor != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(pFeatureCursor);
+                    if (System.Runtime.InteropServices.Marshal.IsComObject(pFeatureCursor)) System.Runtime.InteropServices.Marshal.ReleaseComObject(pFeatureCursor);
                     pFeatureCursor = null;
                 }
                 if (prt_FeatureClass != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(prt_FeatureClass);
+                    if (System.Runtime.InteropServices.Marshal.IsComObject(prt_FeatureClass)) System.Runtime.InteropServices.Marshal.ReleaseComObject(prt_FeatureClass);
                 }
 
                 cmmnFunction.DeleteSameFile(prt_strDir, prt_strFileName);

@@ -316,7 +316,7 @@ namespace SNAP_ArcMap
             IStepProgressor pStepPro = pStatusBar.ProgressBar;
             pStepPro.Position = 0;
 
-            SNAPLib snap = new SNAPLib();
+            SNAPLib.SNAPLib snap = new SNAPLib.SNAPLib();
             try
             {
                 pStatusBar.ShowProgressBar(SNAP_ArcMap.Properties.Resources.MSG_153, 0, 80, 10, true);
@@ -410,7 +410,7 @@ namespace SNAP_ArcMap
                 // 任意箇所（リンク、ポイント）の集積の値を出力する
                 pStatusBar.StepProgressBar();
                 pStatusBar.set_Message(0, SNAP_ArcMap.Properties.Resources.MSG_161);
-                if (snap.OutputCluster(m_strDir1 + "\\" + m_strFileName1 + ".csv") == false)
+                if (snap.OutputCluster(m_strDir1 + System.IO.Path.DirectorySeparatorChar + m_strFileName1 + ".csv") == false)
                 {
                     MessageBox.Show(SNAP_ArcMap.Properties.Resources.MSG_71, "Error", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return false;

@@ -270,7 +270,7 @@ namespace SNAP_ArcMap
             IStepProgressor pStepPro = pStatusBar.ProgressBar;
             pStepPro.Position = 0;
 
-            SNAPLib snap = new SNAPLib();
+            SNAPLib.SNAPLib snap = new SNAPLib.SNAPLib();
             try
             {
                 pStatusBar.ShowProgressBar(SNAP_ArcMap.Properties.Resources.MSG_204, 0, 40, 10, true);
@@ -322,7 +322,7 @@ namespace SNAP_ArcMap
                 pStatusBar.set_Message(0, SNAP_ArcMap.Properties.Resources.MSG_207);
 
                 // 道路ネットワークセグメント(SEGMENTS)を出力する
-                if (snap.OutputSegment(m_strDir1 + "\\" + m_strFileName1 + ".csv") == false)
+                if (snap.OutputSegment(m_strDir1 + System.IO.Path.DirectorySeparatorChar + m_strFileName1 + ".csv") == false)
                 {
                     MessageBox.Show(SNAP_ArcMap.Properties.Resources.MSG_100, "Error", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return false;
@@ -332,7 +332,7 @@ namespace SNAP_ArcMap
                 pStatusBar.set_Message(0, SNAP_ArcMap.Properties.Resources.MSG_208);
 
                 // 道路ネットワークノードポイント(POINTS)を出力する
-                if (snap.OutputNode(m_strDir2 + "\\" + m_strFileName2 + ".csv") == false)
+                if (snap.OutputNode(m_strDir2 + System.IO.Path.DirectorySeparatorChar + m_strFileName2 + ".csv") == false)
                 {
                     MessageBox.Show(SNAP_ArcMap.Properties.Resources.MSG_101, "Error", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return false;
