@@ -1,0 +1,201 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using SNAP_ArcMap;
+using Xunit;
+
+namespace SNAP.Tests
+{
+    /// <summary>
+    /// The network jobs through their analysis classes as the commands create them: Voronoi, B2B, B2NB, topology,
+    /// the network check every analysis runs, settings and licence registration.
+    /// </summary>
+    public class NetworkJobTests : JobHost
+    {
+        // A street along x from 0 to 300 in three 100 m links, and one link to the side at x = 100
+        private static readonly double[][] m_aryStreet = {
+            new double[] { 0, 0, 100, 0 }, new double[] { 100, 0, 200, 0 }, new double[] { 200, 0, 300, 0 }, new double[] { 100, 0, 100, 80 } };
+
+        private static void SetNetwork(INetwork pNetwork)
+        {
+            pNetwork.Network_Layer = "net";
+            pNetwork.Network_GroupNoField = "GrpNo";
+            pNetwork.DirectedField = "Dir";
+        }
+
+        private amB2BDistance B2B(string strName)
+        {
+            amB2BDistance am = new amB2BDistance(m_application);
+            SetNetwork(am);
+            am.BasicPoint_Layer = "pts";
+            am.BasicPoint_GroupNoField = "ID";
+            am.Dir1 = Dir;
+            am.FileName1 = strName;
+            return am;
+        }
+
+        [Fact]
+        public void VoronoiAssignsEachSegmentToTheNearerGenerator()
+        {
+            AddNetwork(m_aryStreet);
+            AddPoints("pts", new double[] { 0, 5 }, new double[] { 210, -5 });
+            amVoronoi am = new amVoronoi(m_application);
+            SetNetwork(am);
+            am.BasicPoint_Layer = "pts";
+            am.BasicPoint_GroupNoField = "ID";
+            am.Dir1 = am.Dir2 = Dir;
+            am.FileName1 = "vor";
+            am.FileName2 = "vorpt";
+            am.Output_Node = am.Output_AccessPoint = am.Output_BoundaryPoint = true;
+            bool blnOK;
+            Assert.Equal(new[] { Properties_MSG(109) }, Answering(am.Excecute, out blnOK, "OK"));
+            Assert.True(blnOK);
+            Assert.Equal(new[] { "net", "pts", "vor", "vorpt" }, LayerNames());
+            // generators at x = 0 and x = 210: the street splits at 105, the side link (80 m from x = 100) belongs to 1
+            foreach (var row in Read("vor"))
+            {
+                bool blnSide = D(row["FromY"]) + D(row["ToY"]) > 0;
+                Assert.Equal(blnSide || D(row["FromX"]) + D(row["ToX"]) < 210 ? 1 : 2, Convert.ToInt32(row["AcsPntID"]));
+            }
+            Assert.Equal(195.0, Read("vor").Where(r => Convert.ToInt32(r["AcsPntID"]) == 2).Sum(r => D(r["Length"])), 6);
+            Assert.Contains(Read("vorpt"), r => Convert.ToInt32(r["PntType"]) == 3 && D(r["X"]) == 105);
+        }
+
+        [Fact]
+        public void B2BWritesTheDistanceBetweenThePoints()
+        {
+            AddNetwork(m_aryStreet);
+            AddPoints("pts", new double[] { 0, 5 }, new double[] { 210, -5 }, new double[] { 100, 50 });
+            bool blnOK;
+            Answering(B2B("b2b").Excecute, out blnOK, "OK");
+            Assert.True(blnOK);
+            List<string[]> lst = Csv("b2b.csv");
+            Assert.Equal(7, lst.Count);
+            Assert.Equal("210", lst.Single(r => r[1] == "1" && r[3] == "2")[4]);
+            Assert.Equal("160", lst.Single(r => r[1] == "3" && r[3] == "2")[4]);
+        }
+
+        [Fact]
+        public void B2NBWritesTheDistanceFromEachPointToEachTarget()
+        {
+            AddNetwork(m_aryStreet);
+            AddPoints("pts", new double[] { 0, 5 }, new double[] { 210, -5 });
+            AddPoints("tgt", new double[] { 100, 70 }, new double[] { 290, 3 });
+            amB2NBDistance am = new amB2NBDistance(m_application);
+            SetNetwork(am);
+            am.BasicPoint_Layer = "pts";
+            am.BasicPoint_GroupNoField = "ID";
+            am.NonBasicPoint_Layer = "tgt";
+            am.NonBasicPoint_GroupNoField = "ID";
+            am.Dir1 = Dir;
+            am.FileName1 = "b2nb";
+            bool blnOK;
+            Answering(am.Excecute, out blnOK, "OK");
+            Assert.True(blnOK);
+            Assert.Equal(new[] { "170", "290", "180", "80" }, Csv("b2nb.csv").Skip(1).Select(r => r[4]));
+        }
+
+        [Fact]
+        public void TopologyWritesSegmentsNodesAndLinks()
+        {
+            AddNetwork(m_aryStreet);
+            amTopology am = new amTopology(m_application);
+            SetNetwork(am);
+            am.Dir1 = am.Dir2 = am.Dir3 = Dir;
+            am.FileName1 = "sgt";
+            am.FileName2 = "pt";
+            am.FileName3 = "link";
+            bool blnOK;
+            Answering(am.Excecute, out blnOK, "OK");
+            Assert.True(blnOK);
+            Assert.Equal(new[] { "100", "100", "100", "80" }, Csv("sgt.csv").Skip(1).Select(r => r[9]));
+            string[] aryJunction = Csv("pt.csv").Single(r => r[1] == "100" && r[2] == "0");
+            Assert.Equal("3", aryJunction[5]);
+            Assert.Equal(3, Csv("link.csv").Count(r => r[0] == aryJunction[0]));
+        }
+
+        [Fact]
+        public void NetworkCheckGoesOnWritesTheWarningLayerOrStops()
+        {
+            double[][] aryApart = { new double[] { 0, 0, 100, 0 }, new double[] { 300, 0, 400, 0 } };
+            AddNetwork(aryApart);
+            AddPoints("pts", new double[] { 10, 0 }, new double[] { 90, 0 });
+            bool blnOK;
+            // Cancel: nothing is written
+            Assert.Single(Answering(B2B("c").Excecute, out blnOK, "Cancel"));
+            Assert.False(blnOK);
+            Assert.False(System.IO.File.Exists(Dir + "c.csv"));
+            // No: the WARNING layer, coloured by connected part
+            Answering(B2B("n").Excecute, out blnOK, "No", "OK");
+            Assert.False(blnOK);
+            Assert.Equal("WARNING", LayerNames().Last());
+            Assert.Equal(new[] { 1, 2 }, Read("WARNING").Select(r => Convert.ToInt32(r["AcsPntID"])).OrderBy(i => i));
+            // Yes: the analysis goes on
+            Answering(B2B("y").Excecute, out blnOK, "Yes", "OK");
+            Assert.True(blnOK);
+            Assert.Equal("80", Csv("y.csv")[1][4]);
+        }
+
+        [Fact]
+        public void SettingsAreSavedAndReadByTheNextAnalysis()
+        {
+            const string strKey = @"HKEY_CURRENT_USER\SOFTWARE\LORDATOR\Setting";
+            object objPath = Registry.GetValue(strKey, "DefaultPath", null), objTolerance = Registry.GetValue(strKey, "VertexTolerance", null);
+            try
+            {
+                using (frmSetting frm = new frmSetting())
+                {
+                    frm.Show();
+                    frm.Controls.OfType<TextBox>().First().Text = m_strDir;
+                    frm.Controls.OfType<TextBox>().Last().Text = "0.5";
+                    frm.Controls.OfType<Button>().Single(b => b.Text == Properties_MSG(255)).PerformClick();
+                }
+                TSControlRegister.PSControlRegister pReg = new TSControlRegister.PSControlRegister();
+                pReg.OpenSubKey();
+                Assert.Equal(m_strDir, pReg.GetDefaultKey());
+                Assert.Equal(0.5, pReg.GetVertexTolerance());
+                pReg.CloseSubKey();
+                // two links 0.3 apart now share a node: no network warning
+                AddNetwork(new[] { new double[] { 0, 0, 100, 0 }, new double[] { 100.3, 0, 200, 0 } });
+                AddPoints("pts", new double[] { 0, 0 }, new double[] { 200, 0 });
+                bool blnOK;
+                Assert.Equal(new[] { Properties_MSG(57) }, Answering(B2B("b2b").Excecute, out blnOK, "OK"));
+            }
+            finally
+            {
+                cmmnArcMap.SetVertexTolerance(0);
+                Registry.SetValue(strKey, "DefaultPath", objPath ?? Environment.GetFolderPath(Environment.SpecialFolder.UserProfile));
+                Registry.SetValue(strKey, "VertexTolerance", objTolerance ?? "0");
+            }
+        }
+
+        [Fact]
+        public void LicenceRegistrationRefusesEveryKey()
+        {
+            using (frmLicenseReg frm = new frmLicenseReg())
+            {
+                frm.Show();
+                TextBox txtPCID = (TextBox)frm.Controls.Find("txtPCID", true).Single();
+                Assert.Matches("^[0-9A-F]{4}(-[0-9A-F]{4}){4}$", txtPCID.Text);
+                TextBox txtKey = (TextBox)frm.Controls.Find("txtLicenseKey", true).Single();
+                Label lblMessage = (Label)frm.Controls.Find("lblMessage", true).Single();
+                Button btnRegster = (Button)frm.Controls.Find("btnRegster", true).Single();
+                foreach (string strKey in new[] { "1234-5678", "ABCD-EFGH-IJKL-MNOP-QRST" })
+                {
+                    lblMessage.Text = "";
+                    txtKey.Text = strKey;
+                    btnRegster.PerformClick();
+                    Assert.Equal("Invalide key", lblMessage.Text);
+                }
+            }
+            Assert.Equal("", new SNAPLib.SNAPLib().GetLicenseKey());
+        }
+
+        private static string Properties_MSG(int intNo)
+        {
+            return SNAP_ArcMap.Properties.Resources.ResourceManager.GetString("MSG_" + intNo);
+        }
+    }
+}
