@@ -166,8 +166,11 @@ namespace SNAP.Tests
             finally
             {
                 cmmnArcMap.SetVertexTolerance(0);
-                Registry.SetValue(strKey, "DefaultPath", objPath ?? Environment.GetFolderPath(Environment.SpecialFolder.UserProfile));
-                Registry.SetValue(strKey, "VertexTolerance", objTolerance ?? "0");
+                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(@"SOFTWARE\LORDATOR\Setting"))
+                {
+                    if (objPath == null) key.DeleteValue("DefaultPath", false); else key.SetValue("DefaultPath", objPath);
+                    if (objTolerance == null) key.DeleteValue("VertexTolerance", false); else key.SetValue("VertexTolerance", objTolerance);
+                }
             }
         }
 

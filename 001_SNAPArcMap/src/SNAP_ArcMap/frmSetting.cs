@@ -40,7 +40,7 @@ namespace SNAP_ArcMap
             lblDefaultPath.Text = Properties.Resources.MSG_253;
             lblDefaultPath.SetBounds(12, 12, 396, 18);
             txtDefaultPath.SetBounds(12, 32, 360, 22);
-            btnBrowse.Image = Properties.Resources.openimg;
+            btnBrowse.Text = "...";
             btnBrowse.SetBounds(380, 31, 28, 24);
             btnBrowse.Click += new EventHandler(btnBrowse_Click);
             lblVertexTolerance.Text = Properties.Resources.MSG_254;
