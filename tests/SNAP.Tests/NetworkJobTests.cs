@@ -61,6 +61,9 @@ namespace SNAP.Tests
             }
             Assert.Equal(195.0, Read("vor").Where(r => Convert.ToInt32(r["AcsPntID"]) == 2).Sum(r => D(r["Length"])), 6);
             Assert.Contains(Read("vorpt"), r => Convert.ToInt32(r["PntType"]) == 3 && D(r["X"]) == 105);
+            // a second run onto the layer now in the map is refused
+            Assert.Equal(new[] { Properties_MSG(246) }, Answering(am.Excecute, out blnOK, "OK"));
+            Assert.False(blnOK);
         }
 
         [Fact]
