@@ -164,6 +164,7 @@ namespace SNAP_ArcMap
             this.mInterpolation.Output_Node = this.chkNode.Checked;
             this.mInterpolation.Output_AccessPoint = this.chkAccessPoint.Checked;
             this.mInterpolation.Output_NonAccessPoint = this.chkNonAccessPoint.Checked;
+            this.mInterpolation.Output_BoundaryPoint = this.chkBoundaryPoint.Checked;
 
             this.mInterpolation.Network_3D = false;
 

@@ -62,7 +62,7 @@ namespace SNAP_ArcMap
 
         public mnuClustering10()
         {
-            AddItem("SNAP_ArcMap.cmdClustering");
+            AddItem("SNAP_ArcMap.cmdClumping");
         }
 
         public override string Caption

@@ -22,7 +22,8 @@ namespace SNAP.Tests
         private static SNAPLib.SNAPLib Network(double[][] arySegment, bool[] aryUp = null)
         {
             SNAPLib.SNAPLib lib = new SNAPLib.SNAPLib();
-            Assert.True(lib.SetBoundary(-1000, 1000, -1000, 1000, 0, 0, 0.001));
+            Assert.True(lib.SetBoundary(arySegment.Min(s => Math.Min(s[0], s[2])), arySegment.Max(s => Math.Max(s[0], s[2])),
+                arySegment.Min(s => Math.Min(s[1], s[3])), arySegment.Max(s => Math.Max(s[1], s[3])), 0, 0, 0.001));
             for (int i = 0; i < arySegment.Length; i++)
             {
                 double[] s = arySegment[i];
@@ -120,9 +121,11 @@ namespace SNAP.Tests
                 lib.AddBasePoint(7, 50, 10, 0, 0, 2.5, 0);
                 lib.AddBasePoint(8, 150, 190, 0, 5, 0, 0);
                 lib.AddNonBasePoint(9, 120, 104, 0, 5, 0, 0);
+                lib.AddNonBasePoint(10, 130, 198, 0, 0, 0, 0);     // nearer a link of the next index cell than one of its own
                 List<string[]> lstAP = Records(lib.MoveFirstAP, lib.EOLAP, lib.GetRecordAP, lib.MoveNextAP);
                 List<string[]> lstNAP = Records(lib.MoveFirstNAP, lib.EOLNAP, lib.GetRecordNAP, lib.MoveNextNAP);
-                Assert.Equal(new[] { "7", "9" }, lstAP.Select(r => r[0]));
+                Assert.Equal(new[] { "7", "9", "10" }, lstAP.Select(r => r[0]));
+                Assert.Equal(new[] { 130.0, 200.0 }, new[] { D(lstAP[2][1]), D(lstAP[2][2]) });
                 Assert.Equal(new[] { 50.0, 0.0 }, new[] { D(lstAP[0][1]), D(lstAP[0][2]) });
                 Assert.Equal(10.0, D(lstAP[0][7]), 6);
                 Assert.Equal(2.5, D(lstAP[0][8]), 6);

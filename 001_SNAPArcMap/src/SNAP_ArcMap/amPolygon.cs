@@ -399,7 +399,7 @@ namespace SNAP_ArcMap
                 m_pStatusBar.StepProgressBar();
                 m_pStatusBar.set_Message(0, Properties.Resources.MSG_223);
                 //生成したシェープファイルを画面に表示
-                loShp1.AddLayer("DoneFlg", m_pMxDocument, SegmentRendererType.UniqueValueRenderer, false);
+                loShp1.AddLayer("AcsPntID", m_pMxDocument, SegmentRendererType.UniqueValueRenderer, false);
 
                 return true;
             }

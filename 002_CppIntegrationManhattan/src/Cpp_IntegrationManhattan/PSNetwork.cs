@@ -210,8 +210,8 @@ namespace SNAPLib
             long lngR = Math.Max(Math.Max(Math.Abs(lngCX - m_aryIndexCell[0]), Math.Abs(lngCX - m_aryIndexCell[1])),
                                  Math.Max(Math.Abs(lngCY - m_aryIndexCell[2]), Math.Abs(lngCY - m_aryIndexCell[3]))) + 1;
             HashSet<int> setDone = new HashSet<int>();
-            // 格子を内側から一周ずつ調べ，次の周より近いリンクが見つかれば終わる
-            for (long r = 0; r <= lngR && !(intBest >= 0 && dblDist <= r * m_dblIndexCell); r++)
+            // 格子を内側から一周ずつ調べ，まだ調べていない周（r 周目は (r-1) 格子以上離れている）より近いリンクが見つかれば終わる
+            for (long r = 0; r <= lngR && !(intBest >= 0 && dblDist <= (r - 1) * m_dblIndexCell); r++)
                 for (long i = lngCX - r; i <= lngCX + r; i++)
                     for (long j = lngCY - r; j <= lngCY + r; j += (Math.Abs(i - lngCX) == r ? 1 : 2 * r))
                     {

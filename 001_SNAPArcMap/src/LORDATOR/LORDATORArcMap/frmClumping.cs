@@ -91,6 +91,10 @@ namespace SNAP_ArcMap
 
             //5. Directed option
             this.m_Clumping.DirectedField = this.cboDirectedField.Text;
+            int intDirection = 0;
+            if (radOutward.Checked) { intDirection = 1; }
+            if (radInward.Checked) { intDirection = 2; }
+            this.m_Clumping.Direction = intDirection;
 
             //6. Basic point
             this.m_Clumping.BasicPoint_Layer = this.cboBasicPoint_Layer.Text;

@@ -291,7 +291,7 @@ namespace SNAP_ArcMap
                 }
                 pStatusBar.StepProgressBar();
                 pStatusBar.set_Message(0, Properties.Resources.MSG_180);
-                if (lib.CalcDelaunay(0) == false)
+                if (lib.CalcDelaunay(m_intDirection) == false)
                 {
                     MessageBox.Show(Properties.Resources.MSG_86, "Error", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return false;

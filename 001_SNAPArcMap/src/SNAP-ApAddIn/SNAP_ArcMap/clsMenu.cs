@@ -79,7 +79,7 @@ namespace SNAP_ArcMap
             AddItem("SNAP_ArcMap.cmdDelaunay");
 
             BeginGroup();
-            AddItem("SNAP_ArcMap.cmdClustering");
+            AddItem("SNAP_ArcMap.cmdClumping");
 
             BeginGroup();
             AddItem("SNAP_ArcMap.cmdRandomPoint");
@@ -88,6 +88,7 @@ namespace SNAP_ArcMap
             AddItem("SNAP_ArcMap.cmdB2BDistance");
             AddItem("SNAP_ArcMap.cmdB2NBDistance");
             AddItem("SNAP_ArcMap.cmdNetwork");
+            AddItem("SNAP_ArcMap.cmdPolygon");
 
             BeginGroup();
             AddItem("SNAP_ArcMap.cmdSetting");

@@ -130,6 +130,7 @@ namespace SNAP_ArcMap
             m_KernelDensity.Output_Node = chkNode.Checked;
             m_KernelDensity.Output_AccessPoint = this.chkAccessPoint.Checked;
             m_KernelDensity.Output_NonAccessPoint = this.chkNonAccessPoint.Checked;
+            m_KernelDensity.Output_BoundaryPoint = this.chkBoundaryPoint.Checked;
             m_KernelDensity.Network_3D = false;
             m_KernelDensity.Network_Layer = this.cboNetwork_Layer.Text;
             m_KernelDensity.Network_GroupNoField = this.cboNetwork_GroupNoField.Text;

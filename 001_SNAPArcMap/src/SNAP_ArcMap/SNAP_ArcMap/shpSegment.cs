@@ -296,7 +296,7 @@ namespace SNAP_ArcMap
                         break;
                     case SegmentRendererType.ClassBreaksRenderer:
                         // setting color
-                        pFeatureRenderer = getClassBreaksRenderer(strFieldName, pFeatureClass, false);
+                        pFeatureRenderer = getClassBreaksRenderer(strFieldName, pFeatureClass, blIsZERO);
                         break;
                     default:
                         pFeatureRenderer = null;

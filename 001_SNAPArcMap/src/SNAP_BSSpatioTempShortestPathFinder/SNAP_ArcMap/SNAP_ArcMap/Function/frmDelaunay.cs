@@ -121,6 +121,10 @@ namespace SNAP_ArcMap
 
             m_Delaunay.Network_GroupNoField = this.cboNetwork_GroupNoField.Text;
             m_Delaunay.DirectedField = this.cboDirectedField.Text;
+            int intDirection = 0;
+            if (radOutward.Checked) { intDirection = 1; }
+            if (radInward.Checked) { intDirection = 2; }
+            m_Delaunay.Direction = intDirection;
 
             m_Delaunay.BasicPoint_Layer = this.cboBasicPoint_Layer.Text;
             m_Delaunay.BasicPoint_GroupNoField = this.cboBasicPoint_GroupNoField.Text;
