@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using Xunit;
+using static SNAP.Tests.EngineNetwork;
 
 namespace SNAP.Tests
 {
@@ -12,28 +13,6 @@ namespace SNAP.Tests
     /// </summary>
     public class AnalysisTests
     {
-        /// <summary>Two-way network from segments (x1, y1, x2, y2) with their drawn lengths</summary>
-        private static SNAPLib.SNAPLib Network(params double[][] arySegment)
-        {
-            SNAPLib.SNAPLib lib = new SNAPLib.SNAPLib();
-            Assert.True(lib.SetBoundary(-1000, 1000, -1000, 1000, 0, 0, 0.001));
-            for (int i = 0; i < arySegment.Length; i++)
-            {
-                double[] s = arySegment[i];
-                lib.AddSegment(i + 1, false, Math.Sqrt((s[2] - s[0]) * (s[2] - s[0]) + (s[3] - s[1]) * (s[3] - s[1])), s[0], s[1], 0, s[2], s[3], 0);
-            }
-            return lib;
-        }
-
-        private static List<string[]> Records(Func<bool> fFirst, Func<bool> fEOL, Func<string> fGet, Func<bool> fNext)
-        {
-            List<string[]> lst = new List<string[]>();
-            for (fFirst(); !fEOL(); fNext()) lst.Add(fGet().Split(','));
-            return lst;
-        }
-
-        private static double D(string str) { return double.Parse(str, CultureInfo.InvariantCulture); }
-
         [Fact]
         public void DelaunayJoinsOnlyNeighbouringCellsAlongTheirShortestPath()
         {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using Xunit;
+using static SNAP.Tests.EngineNetwork;
 
 namespace SNAP.Tests
 {
@@ -11,21 +12,6 @@ namespace SNAP.Tests
     /// </summary>
     public class DensityTests
     {
-        /// <summary>Two-way network of segments (x1, y1, x2, y2); segment i has group number i + 1</summary>
-        private static SNAPLib.SNAPLib Network(params double[][] arySegment)
-        {
-            SNAPLib.SNAPLib lib = new SNAPLib.SNAPLib();
-            Assert.True(lib.SetBoundary(-1000, 1000, -1000, 1000, 0, 0, 0.001));
-            for (int i = 0; i < arySegment.Length; i++)
-            {
-                double[] s = arySegment[i];
-                lib.AddSegment(i + 1, false, Math.Sqrt((s[2] - s[0]) * (s[2] - s[0]) + (s[3] - s[1]) * (s[3] - s[1])), s[0], s[1], 0, s[2], s[3], 0);
-            }
-            Assert.True(lib.CheckNetwork());
-            Assert.True(lib.CreateIndex());
-            return lib;
-        }
-
         /// <summary>Arms of length 100 from the origin towards each (dx, dy)</summary>
         private static SNAPLib.SNAPLib Star(params int[][] aryDir)
         {
@@ -39,8 +25,6 @@ namespace SNAP.Tests
             Assert.All(lst, r => Assert.Equal("1", r[17]));
             return lst;
         }
-
-        private static double D(string str) { return double.Parse(str, CultureInfo.InvariantCulture); }
 
         /// <summary>Kernel mass on the cells of group number intGroup (0: all): Σ value × cell length</summary>
         private static double Mass(List<string[]> lst, int intGroup = 0)

@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using Xunit;
+using static SNAP.Tests.EngineNetwork;
 
 namespace SNAP.Tests
 {
@@ -18,22 +19,6 @@ namespace SNAP.Tests
 
         public void Dispose() { Directory.Delete(m_strDir, true); }
 
-        /// <summary>Network from segments (x1, y1, x2, y2), all two-way unless blnUp is given per segment</summary>
-        private static SNAPLib.SNAPLib Network(double[][] arySegment, bool[] aryUp = null)
-        {
-            SNAPLib.SNAPLib lib = new SNAPLib.SNAPLib();
-            Assert.True(lib.SetBoundary(arySegment.Min(s => Math.Min(s[0], s[2])), arySegment.Max(s => Math.Max(s[0], s[2])),
-                arySegment.Min(s => Math.Min(s[1], s[3])), arySegment.Max(s => Math.Max(s[1], s[3])), 0, 0, 0.001));
-            for (int i = 0; i < arySegment.Length; i++)
-            {
-                double[] s = arySegment[i];
-                double dblLen = Math.Sqrt((s[2] - s[0]) * (s[2] - s[0]) + (s[3] - s[1]) * (s[3] - s[1]));
-                lib.AddSegment(i + 1, aryUp != null && aryUp[i], dblLen, s[0], s[1], 0, s[2], s[3], 0);
-            }
-            Assert.True(lib.CreateIndex());
-            return lib;
-        }
-
         /// <summary>A 3×3 grid of 100 m blocks</summary>
         private static double[][] Grid()
         {
@@ -47,19 +32,10 @@ namespace SNAP.Tests
             return lst.ToArray();
         }
 
-        private static List<string[]> Records(Func<bool> fFirst, Func<bool> fEOL, Func<string> fGet, Func<bool> fNext)
-        {
-            List<string[]> lst = new List<string[]>();
-            for (fFirst(); !fEOL(); fNext()) lst.Add(fGet().Split(','));
-            return lst;
-        }
-
         private static List<string[]> Segments(SNAPLib.SNAPLib lib)
         {
             return Records(lib.MoveFirstSegment, lib.EOLSegment, lib.GetRecordSegment, lib.MoveNextSegment);
         }
-
-        private static double D(string str) { return double.Parse(str, CultureInfo.InvariantCulture); }
 
         /// <summary>Reads a CSV the engine wrote: the header, then the rows</summary>
         private List<string[]> Table(string strName)

@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using Xunit;
+using static SNAP.Tests.EngineNetwork;
 
 namespace SNAP.Tests
 {
@@ -33,8 +34,6 @@ namespace SNAP.Tests
         }
 
         private string P(string strName) { return Path.Combine(m_strDir, strName); }
-
-        private static double D(string str) { return double.Parse(str, CultureInfo.InvariantCulture); }
 
         /// <summary>Number of records of a list (the wrapper has no GetRecord for the NND and VCNND lists)</summary>
         private static int Count(Func<bool> fFirst, Func<bool> fEOL, Func<bool> fNext)
