@@ -594,7 +594,7 @@ namespace SNAP_ArcMap
 
                         pSBar.StepProgressBar();
                         pSBar.set_Message(0, SNAP_ArcMap.Properties.Resources.MSG_169);
-                        if (!Invoke2(m_strDir1 + m_strFileName1))
+                        if (!Invoke2(m_strDir1 + m_strFileName1 + ".csv"))
                         {
                             System.Windows.Forms.MessageBox.Show(SNAP_ArcMap.Properties.Resources.MSG_77, "Error", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                             return false;
@@ -602,7 +602,7 @@ namespace SNAP_ArcMap
 
                         pSBar.StepProgressBar();
                         pSBar.set_Message(0, SNAP_ArcMap.Properties.Resources.MSG_170);
-                        if (!Invoke3(m_strDir2 + m_strFileName2))
+                        if (!Invoke3(m_strDir2 + m_strFileName2 + ".csv"))
                         {
                             System.Windows.Forms.MessageBox.Show(SNAP_ArcMap.Properties.Resources.MSG_78, "Error", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                             return false;
@@ -613,7 +613,7 @@ namespace SNAP_ArcMap
                         pSBar.StepProgressBar();
                         pSBar.set_Message(0, SNAP_ArcMap.Properties.Resources.MSG_168);
 
-                        if (!cmmnArcMap.SetPoint(m_strNonBasicPoint_Layer, m_strNonBasicPoint_GroupNoField, m_dblNonBasicPoint_Buffer, m_pMap, pSNAPLib, i2, m_strNetwork_LogicalLenFld)) return false;
+                        if (!cmmnArcMap.SetPoint(m_strNonBasicPoint_Layer, m_strNonBasicPoint_GroupNoField, m_dblNonBasicPoint_Buffer, m_pMap, pSNAPLib, i2, null)) return false;
 
                         Execute2 Invoke21;
                         Output Invoke22, Invoke23, Invoke24;
@@ -625,7 +625,7 @@ namespace SNAP_ArcMap
 
                         pSBar.StepProgressBar();
                         pSBar.set_Message(0, SNAP_ArcMap.Properties.Resources.MSG_242);
-                        if (!Invoke21(m_intDirection, m_intSimulationCount, m_dblInterval, m_dblUpperLower, m_strDir1 + m_strFileName1, m_strDir2 + m_strFileName2, m_strDir3 + m_strFileName3))
+                        if (!Invoke21(m_intDirection, m_intSimulationCount, m_dblInterval, m_dblUpperLower, m_strDir1 + m_strFileName1 + ".csv", m_strDir2 + m_strFileName2 + ".csv", m_strDir3 + m_strFileName3 + ".R"))
                         {
                             System.Windows.Forms.MessageBox.Show(SNAP_ArcMap.Properties.Resources.MSG_243, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                             return false;

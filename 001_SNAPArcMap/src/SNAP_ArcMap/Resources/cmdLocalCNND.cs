@@ -67,11 +67,11 @@ namespace SNAP_ArcMap
 
 		public cmdLocalCNND()
 		{
-			base.m_category = ""; //localizable text
-			base.m_caption = "";  //localizable text 
-			base.m_message = "";  //localizable text 
-			base.m_toolTip = "";  //localizable text 
-			base.m_name = "";   //unique id, non-localizable (e.g. "MyCategory_MyCommand")
+			base.m_category = "LORDATOR"; //localizable text
+			base.m_caption = Properties.Resources.CMD_LocalNCNND_NAME;  //localizable text 
+			base.m_message = Properties.Resources.CMD_LocalNCNND_NAME;  //localizable text 
+			base.m_toolTip = Properties.Resources.CMD_LocalNCNND_NAME;  //localizable text 
+			base.m_name = "LORDATOR_LocalCNND";   //unique id, non-localizable (e.g. "MyCategory_MyCommand")
             
 			try
 			{
@@ -108,6 +108,11 @@ namespace SNAP_ArcMap
 		/// </summary>
 		public override void OnClick()
 		{
+			using (ILocal_CNND_CrossKFunc m_LocalCNND = new amLocal_CNND_CrossKFunc(m_application, DistanceMethodTypeForTwoLyr.LocalCNND))
+			using (frmLocal_CNND_CrossKFunc frmLocalCNND = new frmLocal_CNND_CrossKFunc(m_LocalCNND))
+			{
+				frmLocalCNND.ShowDialog();
+			}
 		}
 		#endregion
 	}
