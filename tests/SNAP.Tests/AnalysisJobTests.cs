@@ -18,13 +18,6 @@ namespace SNAP.Tests
         private static readonly double[][] m_aryPath = {
             new double[] { 0, 0, 100, 0 }, new double[] { 100, 0, 200, 0 }, new double[] { 200, 0, 300, 0 } };
 
-        private static void SetNetwork(INetwork pNetwork)
-        {
-            pNetwork.Network_Layer = "net";
-            pNetwork.Network_GroupNoField = "GrpNo";
-            pNetwork.DirectedField = "Dir";
-        }
-
         [Fact]
         public void DelaunayJoinsTheGeneratorsWhoseCellsTouch()
         {
@@ -39,7 +32,7 @@ namespace SNAP.Tests
             am.FileName2 = "delpt";
             am.Output_Node = am.Output_AccessPoint = true;
             bool blnOK;
-            Assert.Equal(new[] { Properties_MSG(109) }, Answering(am.Excecute, out blnOK, "OK"));
+            Assert.Equal(new[] { Message(109) }, Answering(am.Excecute, out blnOK, "OK"));
             Assert.True(blnOK);
             Assert.Equal(new[] { "net", "pts", "del", "delpt" }, LayerNames());
             List<IAttributesTable> lstRow = Read("del");
@@ -61,7 +54,7 @@ namespace SNAP.Tests
             am.Dir1 = Dir;
             am.FileName1 = "clump";
             bool blnOK;
-            Assert.Equal(new[] { Properties_MSG(72) }, Answering(am.Excecute, out blnOK, "OK"));
+            Assert.Equal(new[] { Message(72) }, Answering(am.Excecute, out blnOK, "OK"));
             Assert.True(blnOK);
             // distances 1-2: 10, 2-3: 30, 3-4: 60; each new cluster is numbered 4 + step
             List<string[]> lstRow = Csv("clump.csv").Skip(1).ToList();
@@ -80,7 +73,7 @@ namespace SNAP.Tests
             am.Dir1 = Dir;
             am.FileName1 = "rp";
             bool blnOK;
-            Assert.Equal(new[] { Properties_MSG(109) }, Answering(am.Excecute, out blnOK, "OK"));
+            Assert.Equal(new[] { Message(109) }, Answering(am.Excecute, out blnOK, "OK"));
             Assert.True(blnOK);
             Assert.Equal("rp", LayerNames().Last());
             List<IAttributesTable> lstRow = Read("rp");
@@ -130,15 +123,10 @@ namespace SNAP.Tests
                 {
                     txtCount.Text = item.Item1;
                     bool blnOK;
-                    Assert.Equal(new[] { Properties_MSG(item.Item2) }, Answering(() => { btnExecute.PerformClick(); return true; }, out blnOK, "OK"));
+                    Assert.Equal(new[] { Message(item.Item2) }, Answering(() => { btnExecute.PerformClick(); return true; }, out blnOK, "OK"));
                 }
             }
             Assert.Equal(new[] { "net" }, LayerNames());
-        }
-
-        private static string Properties_MSG(int intNo)
-        {
-            return SNAP_ArcMap.Properties.Resources.ResourceManager.GetString("MSG_" + intNo);
         }
     }
 }

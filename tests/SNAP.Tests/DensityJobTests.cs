@@ -152,10 +152,5 @@ namespace SNAP.Tests
             bool blnOK;
             return Answering(() => { btnExecute.PerformClick(); return true; }, out blnOK, "OK");
         }
-
-        private static string Message(int intNo)
-        {
-            return SNAP_ArcMap.Properties.Resources.ResourceManager.GetString("MSG_" + intNo);
-        }
     }
 }

@@ -88,6 +88,20 @@ namespace SNAP.Tests
             return lstMessage;
         }
 
+        /// <summary>The network layer "net" as the dialogs hand it on</summary>
+        protected static void SetNetwork(SNAP_ArcMap.INetwork pNetwork)
+        {
+            pNetwork.Network_Layer = "net";
+            pNetwork.Network_GroupNoField = "GrpNo";
+            pNetwork.DirectedField = "Dir";
+        }
+
+        /// <summary>The text of message MSG_intNo</summary>
+        protected static string Message(int intNo)
+        {
+            return SNAP_ArcMap.Properties.Resources.ResourceManager.GetString("MSG_" + intNo);
+        }
+
         protected static double D(object obj) { return Convert.ToDouble(obj, System.Globalization.CultureInfo.InvariantCulture); }
     }
 }

@@ -18,13 +18,6 @@ namespace SNAP.Tests
         private static readonly double[][] m_aryStreet = {
             new double[] { 0, 0, 100, 0 }, new double[] { 100, 0, 200, 0 }, new double[] { 200, 0, 300, 0 }, new double[] { 100, 0, 100, 80 } };
 
-        private static void SetNetwork(INetwork pNetwork)
-        {
-            pNetwork.Network_Layer = "net";
-            pNetwork.Network_GroupNoField = "GrpNo";
-            pNetwork.DirectedField = "Dir";
-        }
-
         private amB2BDistance B2B(string strName)
         {
             amB2BDistance am = new amB2BDistance(m_application);
@@ -50,7 +43,7 @@ namespace SNAP.Tests
             am.FileName2 = "vorpt";
             am.Output_Node = am.Output_AccessPoint = am.Output_BoundaryPoint = true;
             bool blnOK;
-            Assert.Equal(new[] { Properties_MSG(109) }, Answering(am.Excecute, out blnOK, "OK"));
+            Assert.Equal(new[] { Message(109) }, Answering(am.Excecute, out blnOK, "OK"));
             Assert.True(blnOK);
             Assert.Equal(new[] { "net", "pts", "vor", "vorpt" }, LayerNames());
             // generators at x = 0 and x = 210: the street splits at 105, the side link (80 m from x = 100) belongs to 1
@@ -62,7 +55,7 @@ namespace SNAP.Tests
             Assert.Equal(195.0, Read("vor").Where(r => Convert.ToInt32(r["AcsPntID"]) == 2).Sum(r => D(r["Length"])), 6);
             Assert.Contains(Read("vorpt"), r => Convert.ToInt32(r["PntType"]) == 3 && D(r["X"]) == 105);
             // a second run onto the layer now in the map is refused
-            Assert.Equal(new[] { Properties_MSG(246) }, Answering(am.Excecute, out blnOK, "OK"));
+            Assert.Equal(new[] { Message(246) }, Answering(am.Excecute, out blnOK, "OK"));
             Assert.False(blnOK);
         }
 
@@ -153,7 +146,7 @@ namespace SNAP.Tests
                     frm.Show();
                     frm.Controls.OfType<TextBox>().First().Text = m_strDir;
                     frm.Controls.OfType<TextBox>().Last().Text = "0.5";
-                    frm.Controls.OfType<Button>().Single(b => b.Text == Properties_MSG(255)).PerformClick();
+                    frm.Controls.OfType<Button>().Single(b => b.Text == Message(255)).PerformClick();
                 }
                 TSControlRegister.PSControlRegister pReg = new TSControlRegister.PSControlRegister();
                 pReg.OpenSubKey();
@@ -164,7 +157,7 @@ namespace SNAP.Tests
                 AddNetwork(new[] { new double[] { 0, 0, 100, 0 }, new double[] { 100.3, 0, 200, 0 } });
                 AddPoints("pts", new double[] { 0, 0 }, new double[] { 200, 0 });
                 bool blnOK;
-                Assert.Equal(new[] { Properties_MSG(57) }, Answering(B2B("b2b").Excecute, out blnOK, "OK"));
+                Assert.Equal(new[] { Message(57) }, Answering(B2B("b2b").Excecute, out blnOK, "OK"));
             }
             finally
             {
@@ -197,11 +190,6 @@ namespace SNAP.Tests
                 }
             }
             Assert.Equal("", new SNAPLib.SNAPLib().GetLicenseKey());
-        }
-
-        private static string Properties_MSG(int intNo)
-        {
-            return SNAP_ArcMap.Properties.Resources.ResourceManager.GetString("MSG_" + intNo);
         }
     }
 }

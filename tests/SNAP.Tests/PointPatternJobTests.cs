@@ -29,9 +29,7 @@ namespace SNAP.Tests
 
         private void Run(IBasicPoint am, double dblInterval)
         {
-            am.Network_Layer = "net";
-            am.Network_GroupNoField = "GrpNo";
-            am.DirectedField = "Dir";
+            SetNetwork(am);
             am.BasicPoint_Layer = "pts";
             am.BasicPoint_GroupNoField = "ID";
             am.Dir1 = am.Dir2 = Dir;
@@ -158,9 +156,9 @@ namespace SNAP.Tests
         {
             AddPoints("pts", new double[] { 0, 0 }, new double[] { 300, 0 });
             var aryDialog = new[] {
-                Tuple.Create<Func<Form>, string>(() => new frmNND_KFunc(new amNND_KFunc(m_application, DistanceMethodTypeForOneLyr.KFunction)), "MSG_38"),
-                Tuple.Create<Func<Form>, string>(() => new frmCNND_CrossKFunc(new amCNND_CrossKFunc(m_application, DistanceMethodTypeForTwoLyr.CrossKFunction)), "MSG_13"),
-                Tuple.Create<Func<Form>, string>(() => new frmLocal_CNND_CrossKFunc(new amLocal_CNND_CrossKFunc(m_application, DistanceMethodTypeForTwoLyr.LocalCrossKFunction)), "MSG_13") };
+                Tuple.Create<Func<Form>, int>(() => new frmNND_KFunc(new amNND_KFunc(m_application, DistanceMethodTypeForOneLyr.KFunction)), 38),
+                Tuple.Create<Func<Form>, int>(() => new frmCNND_CrossKFunc(new amCNND_CrossKFunc(m_application, DistanceMethodTypeForTwoLyr.CrossKFunction)), 13),
+                Tuple.Create<Func<Form>, int>(() => new frmLocal_CNND_CrossKFunc(new amLocal_CNND_CrossKFunc(m_application, DistanceMethodTypeForTwoLyr.LocalCrossKFunction)), 13) };
             foreach (var dialog in aryDialog)
                 using (Form frm = dialog.Item1())
                 {
@@ -173,17 +171,12 @@ namespace SNAP.Tests
                         bool blnOK;
                         return Answering(() => { ((Button)frm.Controls.Find("btnExecute", true).Single()).PerformClick(); return true; }, out blnOK, "OK").Single();
                     };
-                    Assert.Equal(Resource(dialog.Item2), fMessage("9", "150"));
-                    Assert.Equal(Resource(dialog.Item2), fMessage("9", "0"));
-                    Assert.Equal(Resource("MSG_124"), fMessage("2.5", "5"));
-                    Assert.Equal(Resource("MSG_125"), fMessage("0", "5"));
+                    Assert.Equal(Message(dialog.Item2), fMessage("9", "150"));
+                    Assert.Equal(Message(dialog.Item2), fMessage("9", "0"));
+                    Assert.Equal(Message(124), fMessage("2.5", "5"));
+                    Assert.Equal(Message(125), fMessage("0", "5"));
                     Assert.True(frm.Visible);
                 }
-        }
-
-        private static string Resource(string strName)
-        {
-            return SNAP_ArcMap.Properties.Resources.ResourceManager.GetString(strName);
         }
     }
 }
