@@ -33,6 +33,19 @@ namespace SNAP.Tests
             return lib;
         }
 
+        /// <summary>A grid of intBlocks × intBlocks blocks of 100 m, its lower left node at the origin</summary>
+        public static double[][] Grid(int intBlocks)
+        {
+            List<double[]> lst = new List<double[]>();
+            for (int i = 0; i <= intBlocks; i++)
+                for (int j = 0; j < intBlocks; j++)
+                {
+                    lst.Add(new double[] { j * 100, i * 100, (j + 1) * 100, i * 100 });
+                    lst.Add(new double[] { i * 100, j * 100, i * 100, (j + 1) * 100 });
+                }
+            return lst.ToArray();
+        }
+
         public static List<string[]> Records(Func<bool> fFirst, Func<bool> fEOL, Func<string> fGet, Func<bool> fNext)
         {
             List<string[]> lst = new List<string[]>();

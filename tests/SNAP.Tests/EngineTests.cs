@@ -19,19 +19,6 @@ namespace SNAP.Tests
 
         public void Dispose() { Directory.Delete(m_strDir, true); }
 
-        /// <summary>A 3×3 grid of 100 m blocks</summary>
-        private static double[][] Grid()
-        {
-            List<double[]> lst = new List<double[]>();
-            for (int i = 0; i <= 2; i++)
-                for (int j = 0; j < 2; j++)
-                {
-                    lst.Add(new double[] { j * 100, i * 100, (j + 1) * 100, i * 100 });
-                    lst.Add(new double[] { i * 100, j * 100, i * 100, (j + 1) * 100 });
-                }
-            return lst.ToArray();
-        }
-
         private static List<string[]> Segments(SNAPLib.SNAPLib lib)
         {
             return Records(lib.MoveFirstSegment, lib.EOLSegment, lib.GetRecordSegment, lib.MoveNextSegment);
@@ -53,7 +40,7 @@ namespace SNAP.Tests
         [Fact]
         public void B2BGivesShortestDistancesOnAGrid()
         {
-            using (SNAPLib.SNAPLib lib = Network(Grid()))
+            using (SNAPLib.SNAPLib lib = Network(Grid(2)))
             {
                 lib.AddBasePoint(11, 0, 0, 0, 0, 0, 0);
                 lib.AddBasePoint(12, 200, 200, 0, 0, 0, 0);
@@ -92,7 +79,7 @@ namespace SNAP.Tests
         [Fact]
         public void PointsSnapToTheNearestLinkUnlessBeyondTheBuffer()
         {
-            using (SNAPLib.SNAPLib lib = Network(Grid()))
+            using (SNAPLib.SNAPLib lib = Network(Grid(2)))
             {
                 lib.AddBasePoint(7, 50, 10, 0, 0, 2.5, 0);
                 lib.AddBasePoint(8, 150, 190, 0, 5, 0, 0);
@@ -142,7 +129,7 @@ namespace SNAP.Tests
                 List<string[]> lst = Segments(lib);
                 Assert.Equal(new[] { "1", "1", "2" }, lst.Select(r => r[11]));
             }
-            using (SNAPLib.SNAPLib lib = Network(Grid()))
+            using (SNAPLib.SNAPLib lib = Network(Grid(2)))
                 Assert.True(lib.CheckNetwork());
         }
 
@@ -169,6 +156,24 @@ namespace SNAP.Tests
         }
 
         [Fact]
+        public void TieOnANodeGivesNoZeroLengthPiece()
+        {
+            // bases at both ends of a 200 m line: the middle node is 100 m from both, at the From end of one link and
+            // the To end of the other; either drawing puts the tie at the From end of the link whose node went to the other base
+            foreach (bool blnReverse in new[] { false, true })
+                using (SNAPLib.SNAPLib lib = Network(blnReverse ? new[] { new double[] { 100, 0, 0, 0 }, new double[] { 200, 0, 100, 0 } }
+                    : new[] { new double[] { 0, 0, 100, 0 }, new double[] { 100, 0, 200, 0 } }))
+                {
+                    lib.AddBasePoint(1, 0, 0, 0, 0, 0, 0);
+                    lib.AddBasePoint(2, 200, 0, 0, 0, 0, 0);
+                    Assert.True(lib.Devide());
+                    Assert.True(lib.CalcShortestPath(0, -1, true));
+                    Assert.Equal(new[] { 100.0, 100.0 }, Segments(lib).Select(r => D(r[9])));
+                    Assert.Empty(Records(lib.MoveFirstBP, lib.EOLBP, lib.GetRecordBP, lib.MoveNextBP));
+                }
+        }
+
+        [Fact]
         public void MaximumDistanceLeavesFartherPartsUnassigned()
         {
             using (SNAPLib.SNAPLib lib = Network(new[] { new double[] { 0, 0, 100, 0 }, new double[] { 100, 0, 200, 0 } }))
@@ -186,7 +191,7 @@ namespace SNAP.Tests
         [Fact]
         public void B2NBTableHasEveryBaseAndNonBasePair()
         {
-            using (SNAPLib.SNAPLib lib = Network(Grid()))
+            using (SNAPLib.SNAPLib lib = Network(Grid(2)))
             {
                 lib.AddBasePoint(1, 0, 0, 0, 0, 0, 0);
                 lib.AddBasePoint(2, 200, 0, 0, 0, 0, 0);

@@ -159,5 +159,33 @@ namespace SNAP.Tests
                 Assert.Equal(2, Count(lib.MoveFirstVCNNDExpectedValue, lib.EOLVCNNDExpectedValue, lib.MoveNextVCNNDExpectedValue));
             }
         }
+
+        [Fact]
+        public void LocalCnndSimulationKeepsEachCellsCountWhereCellsTie()
+        {
+            // a 4×4-node grid: the link x = 200, y 150–200 lies equally far from bases 2 and 3 (cells of 1, 2 and 2 points)
+            using (SNAPLib.SNAPLib lib = Network(Grid(3)))
+            {
+                lib.AddBasePoint(1, 50, 2, 0, 0, 0, 0);
+                lib.AddBasePoint(2, 300, 150, 0, 0, 0, 0);
+                lib.AddBasePoint(3, 150, 305, 0, 0, 0, 0);
+                Assert.True(lib.Devide());
+                Assert.True(lib.CalcShortestPath(0, -1, true));
+                foreach (double[] xy in new[] { new double[] { 100, 50 }, new double[] { 200, 100 }, new double[] { 0, 250 }, new double[] { 250, 300 }, new double[] { 300, 20 } })
+                    lib.AddNonBasePoint(11, xy[0], xy[1], 0, 0, 0, 0);
+                Assert.True(lib.ExecuteLocalCNND(0, 99, 50, 5));
+                Assert.True(lib.OutputLocalCNNDObservedValue(P("lo")));
+                Assert.True(lib.OutputLocalCNNDExpectedValue(P("le")));
+                foreach (string[] r in Table(P("le.csv")).Skip(1))
+                {
+                    // every run's value is a share of its cell's points
+                    double dblN = new[] { 1, 2, 2 }[int.Parse(r[0])];
+                    Assert.InRange(D(r[4]), 0, D(r[3]));
+                    Assert.InRange(D(r[5]), D(r[3]), 1);
+                    Assert.Equal(Math.Round(D(r[4]) * dblN), D(r[4]) * dblN, 9);
+                    Assert.Equal(Math.Round(D(r[5]) * dblN), D(r[5]) * dblN, 9);
+                }
+            }
+        }
     }
 }

@@ -33,7 +33,6 @@ namespace SNAPLib
             m_mthResult = Method.None;
             if (lngSimulationCount < 1 || !(dblInterval > 0) || !(dblUpperLower > 0 && dblUpperLower <= 100)) return false;
             bool blnOne = mth == Method.NND || mth == Method.KF, blnVoronoi = mth == Method.VCKF || mth == Method.LocalCNND;
-            if (blnVoronoi) Devide();     // 勢力圏を節点の距離で求めるため，基準点を節点にする
             int[] aryFID = FIDs();
             List<int> lstRowNo = Enumerable.Range(0, m_lstPoint.Count).Where(p => m_lstPoint[p].m_blnBase && m_lstPoint[p].m_blnAccess).ToList();
             List<PSPoint> lstRow = lstRowNo.Select(p => m_lstPoint[p]).ToList();
@@ -46,27 +45,16 @@ namespace SNAPLib
             m_dblInterval = dblInterval;
             m_intK = Math.Max(1, (int)Math.Ceiling(dblMax / dblInterval - EPS));
             int[] aryCell = null;
-            Func<PSPoint, int> fCell = null;
             if (blnVoronoi)
             {
                 aryCell = new int[lstRow.Count + 1];     // 最後はどの基準点からも届かない点
                 foreach (double[] c in aryD) aryCell[Nearest(c)]++;
-                int[] arySource;
-                double[] aryNear = Dijkstra(lstRow.Select(p => Seeds(p, intDirection)).ToArray(), intDirection, -1, out arySource);
-                fCell = q =>
-                {
-                    double dblFrac;
-                    int e = Locate(q, out dblFrac);
-                    double dblU = CanPass(e, true, intDirection) ? aryNear[m_lstPiece[e].m_intFrom] + dblFrac * PieceWeight(e) : double.PositiveInfinity;
-                    double dblV = CanPass(e, false, intDirection) ? aryNear[m_lstPiece[e].m_intTo] + (1 - dblFrac) * PieceWeight(e) : double.PositiveInfinity;
-                    return double.IsInfinity(Math.Min(dblU, dblV)) ? lstRow.Count : arySource[dblU <= dblV ? m_lstPiece[e].m_intFrom : m_lstPiece[e].m_intTo];
-                };
             }
             Random rnd = new Random();
             double[][][] arySim = new double[lngSimulationCount][][];
             for (int s = 0; s < lngSimulationCount; s++)
             {
-                double[][] arySimD = blnOne ? SimulateOne(rnd, lstRow.Count, intDirection) : SimulateCross(rnd, lstRow, aryFrom, lstCol.Count, aryCell, fCell, intDirection);
+                double[][] arySimD = blnOne ? SimulateOne(rnd, lstRow.Count, intDirection) : SimulateCross(rnd, lstRow, aryFrom, lstCol.Count, aryCell, intDirection);
                 if (arySimD == null) return false;
                 arySim[s] = Statistic(mth, arySimD);
             }
@@ -113,17 +101,17 @@ namespace SNAPLib
             return lst.Select(q => Column(lst, aryFrom, q, intDirection)).ToArray();
         }
 
-        /// <summary>ランダムな非基準点 intCount 個への距離。aryCell があれば勢力圏（fCell）ごとの点数を合わせる（棄却法）</summary>
-        private double[][] SimulateCross(Random rnd, List<PSPoint> lstRow, double[][] aryFrom, int intCount, int[] aryCell, Func<PSPoint, int> fCell, int intDirection)
+        /// <summary>ランダムな非基準点 intCount 個への距離。aryCell があれば勢力圏（観測と同じ Nearest）ごとの点数を合わせる（棄却法）</summary>
+        private double[][] SimulateCross(Random rnd, List<PSPoint> lstRow, double[][] aryFrom, int intCount, int[] aryCell, int intDirection)
         {
             int[] aryNeed = aryCell == null ? null : (int[])aryCell.Clone();
             List<double[]> lst = new List<double[]>();
             for (int intTry = 0; lst.Count < intCount; intTry++)
             {
                 if (intTry > 10000 * intCount) return null;
-                PSPoint q = RandomPoint(rnd, false, 0);
-                if (aryNeed != null && aryNeed[fCell(q)]-- <= 0) continue;
-                lst.Add(Column(lstRow, aryFrom, q, intDirection));
+                double[] c = Column(lstRow, aryFrom, RandomPoint(rnd, false, 0), intDirection);
+                if (aryNeed != null && aryNeed[Nearest(c)]-- <= 0) continue;
+                lst.Add(c);
             }
             return lst.ToArray();
         }
@@ -275,7 +263,7 @@ namespace SNAPLib
                 "for (id in unique(obs$BaseFID)) {",
                 "  o <- obs[obs$BaseFID == id, ]; s <- sim[sim$BaseFID == id, ]",
                 "  plot(o$Distance, o$Observed, type = \"l\", ylim = range(o$Observed, s$Lower, s$Upper, finite = TRUE), xlab = \"Distance\", ylab = \""
-                    + (IsCount(mth) ? "K(t)" : "Share of points") + "\", main = " + strTitle + ")",
+                    + (IsCount(mth) || mth == Method.VCKF ? "K(t)" : "Share of points") + "\", main = " + strTitle + ")",
                 "  lines(s$Distance, s$Expected, lty = 2)",
                 "  lines(s$Distance, s$Lower, lty = 3); lines(s$Distance, s$Upper, lty = 3)",
                 "  legend(\"topleft\", c(\"Observed\", \"Expected\", \"Envelope\"), lty = 1:3)",

@@ -543,7 +543,7 @@ namespace SNAPLib
             for (int k = 0; k + 1 < lstCut.Count; k++)
             {
                 double dblMid = (lstCut[k] + lstCut[k + 1]) / 2;
-                if (lstCut[k + 1] - lstCut[k] <= EPS && lstStart.Count > 0) continue;
+                if (lstCut[k + 1] - lstCut[k] <= EPS && (lstStart.Count > 0 || k + 2 < lstCut.Count)) continue;     // 幅のない区間（節点上の等距離点など）は区切らない
                 bool blnReach = !double.IsInfinity(fMin(dblMid)) && (dblMax < 0 || fMin(dblMid) <= dblMax + EPS);
                 int intSource = !blnReach ? -1 : arySource[fU(dblMid) <= fV(dblMid) ? pPiece.m_intFrom : pPiece.m_intTo];
                 int intLast = lstSource.Count - 1;
