@@ -16,10 +16,10 @@ namespace ESRI.ArcGIS.DataSourcesFile
 {
     public class ShapefileWorkspaceFactoryClass : IWorkspaceFactory
     {
-        /// <summary>Opens a folder; '\' is taken as a separator too, a trailing one is dropped.</summary>
+        /// <summary>Opens a folder; a trailing separator is dropped.</summary>
         public IWorkspace OpenFromFile(string fileName, int hWnd)
         {
-            string strDir = fileName.Replace('\\', Path.DirectorySeparatorChar);
+            string strDir = fileName;
             if (strDir.Length > 1) strDir = strDir.TrimEnd(Path.DirectorySeparatorChar);
             if (!Directory.Exists(strDir)) throw new DirectoryNotFoundException(fileName);
             return new ShapefileWorkspace(strDir);

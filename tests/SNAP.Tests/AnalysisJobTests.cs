@@ -45,8 +45,9 @@ namespace SNAP.Tests
         [Fact]
         public void ClumpingMergesTheNearestClustersFirst()
         {
-            AddNetwork(m_aryPath);
-            AddPoints("pts", new double[] { 0, 0 }, new double[] { 10, 0 }, new double[] { 40, 0 }, new double[] { 100, 0 });
+            // a U: up the left leg, across, down the right leg (220 m); points at 0, 10, 25 m along it and at its far end
+            AddNetwork(new[] { new double[] { 0, 0, 0, 100 }, new double[] { 0, 100, 20, 100 }, new double[] { 20, 100, 20, 0 } });
+            AddPoints("pts", new double[] { 0, 0 }, new double[] { 0, 10 }, new double[] { 0, 25 }, new double[] { 20, 0 });
             amClumping am = new amClumping(m_application);
             SetNetwork(am);
             am.BasicPoint_Layer = "pts";
@@ -56,10 +57,11 @@ namespace SNAP.Tests
             bool blnOK;
             Assert.Equal(new[] { Message(72) }, Answering(am.Excecute, out blnOK, "OK"));
             Assert.True(blnOK);
-            // distances 1-2: 10, 2-3: 30, 3-4: 60; each new cluster is numbered 4 + step
+            // {1,2} joins 3 at 15 m (its nearest member, not 25 m); 4 is 20 m away in the plane but 195 m by the network;
+            // each new cluster is numbered 4 + step
             List<string[]> lstRow = Csv("clump.csv").Skip(1).ToList();
             Assert.Equal(new[] { "1,1,2,2,5", "2,5,3,3,6", "3,6,4,4,7" }, lstRow.Select(r => string.Join(",", r[0], r[1], r[2], r[4], r[5])));
-            Assert.Equal(new[] { 10.0, 30.0, 60.0 }, lstRow.Select(r => Math.Round(D(r[3]), 9)));
+            Assert.Equal(new[] { 10.0, 15.0, 195.0 }, lstRow.Select(r => Math.Round(D(r[3]), 9)));
         }
 
         [Fact]
@@ -90,10 +92,10 @@ namespace SNAP.Tests
         [Fact]
         public void PolygonWritesTheFacesOfAGrid()
         {
-            // two 100 m squares side by side, sharing the link at x = 100
+            // two 100 m squares side by side, sharing the link at x = 100, and a dead end out of the right one
             AddNetwork(new[] {
                 new double[] { 0, 0, 100, 0 }, new double[] { 100, 0, 200, 0 }, new double[] { 0, 100, 100, 100 }, new double[] { 100, 100, 200, 100 },
-                new double[] { 0, 0, 0, 100 }, new double[] { 100, 0, 100, 100 }, new double[] { 200, 0, 200, 100 } });
+                new double[] { 0, 0, 0, 100 }, new double[] { 100, 0, 100, 100 }, new double[] { 200, 0, 200, 100 }, new double[] { 200, 100, 300, 200 } });
             amPolygon am = new amPolygon(m_application);
             SetNetwork(am);
             am.Dir1 = Dir;
@@ -102,7 +104,7 @@ namespace SNAP.Tests
             Assert.Empty(Answering(am.Excecute, out blnOK, "OK"));
             Assert.True(blnOK);
             Assert.Equal("poly", LayerNames().Last());
-            // each face: one square's four links (the shared link at x = 100 in both)
+            // each face: one square's four links (the shared link at x = 100 in both, the dead end in neither)
             var faces = Read("poly").GroupBy(r => Convert.ToInt32(r["AcsPntID"])).OrderBy(g => g.Key).ToList();
             Assert.Equal(new[] { 1, 2 }, faces.Select(g => g.Key));
             Assert.Equal(new[] { 4, 4 }, faces.Select(g => g.Count()));

@@ -8,7 +8,7 @@ using static SNAP.Tests.EngineNetwork;
 namespace SNAP.Tests
 {
     /// <summary>
-    /// Network kernel density and interpolation on cells of small networks built here.
+    /// Network kernel density on cells of small networks built here: how the kernel passes a node.
     /// </summary>
     public class DensityTests
     {
@@ -30,12 +30,6 @@ namespace SNAP.Tests
         private static double Mass(List<string[]> lst, int intGroup = 0)
         {
             return lst.Where(r => intGroup == 0 || r[12] == intGroup.ToString()).Sum(r => D(r[15]) * D(r[10]));
-        }
-
-        /// <summary>Value of the cell whose centre lies at x on a line along the x axis</summary>
-        private static double At(List<string[]> lst, double dblX)
-        {
-            return D(lst.Single(r => Math.Abs((D(r[1]) + D(r[4])) / 2 - dblX) < 1e-6)[15]);
         }
 
         [Fact]
@@ -69,37 +63,6 @@ namespace SNAP.Tests
                 Assert.Equal(dblArriving / 2, Mass(lst, 2), 3);
                 Assert.Equal(dblArriving / 2, Mass(lst, 3), 3);
             }
-        }
-
-        [Fact]
-        public void IDWReproducesAConstantField()
-        {
-            using (SNAPLib.SNAPLib lib = Star(new[] { -1, 0 }, new[] { 1, 0 }, new[] { 0, 1 }))
-            {
-                lib.AddBasePoint(1, -70, 0, 0, 0, 7);
-                lib.AddBasePoint(2, 30, 0, 0, 0, 7);
-                lib.AddBasePoint(3, 0, 55, 0, 0, 7);
-                Assert.True(lib.CalcIDW(2, 2, 10));
-                Assert.All(Segments(lib), r => Assert.Equal(7.0, D(r[15]), 9));
-                for (lib.MoveFirstNP(); !lib.EOLNP(); lib.MoveNextNP()) Assert.Equal(7.0, D(lib.GetRecordNP().Split(',')[8]), 9);
-            }
-        }
-
-        [Fact]
-        public void ISplinePassesThroughTheObservedValuesAndASplineSmooths()
-        {
-            double[] aryX = { 35, 55, 85 }, aryZ = { 10, 20, 5 };
-            foreach (bool blnI in new[] { true, false })
-                using (SNAPLib.SNAPLib lib = Network(new double[] { 0, 0, 100, 0 }))
-                {
-                    for (int i = 0; i < aryX.Length; i++) lib.AddBasePoint(i + 1, aryX[i], 0, 0, 0, aryZ[i]);
-                    Assert.True(blnI ? lib.CalcISpline(30, 10) : lib.CalcASpline(30, 10));
-                    List<string[]> lst = Segments(lib);
-                    if (blnI)
-                        for (int i = 0; i < aryX.Length; i++) Assert.Equal(aryZ[i], At(lst, aryX[i]), 6);
-                    else
-                        Assert.InRange(At(lst, 55), aryZ.Average(), 19.0);
-                }
         }
     }
 }

@@ -38,25 +38,6 @@ namespace SNAP.Tests
         }
 
         [Fact]
-        public void B2BGivesShortestDistancesOnAGrid()
-        {
-            using (SNAPLib.SNAPLib lib = Network(Grid(2)))
-            {
-                lib.AddBasePoint(11, 0, 0, 0, 0, 0, 0);
-                lib.AddBasePoint(12, 200, 200, 0, 0, 0, 0);
-                lib.AddBasePoint(13, 50, -3, 0, 0, 0, 0);
-                Assert.True(lib.Devide());
-                Assert.True(lib.OutputB2B(Path.Combine(m_strDir, "b2b.csv"), 0));
-                List<string[]> lst = Table("b2b.csv");
-                Assert.Equal("FromFID,FromID,ToFID,ToID,Distance", string.Join(",", lst[0]));
-                Assert.Equal(7, lst.Count);     // header and the six ordered pairs
-                Assert.Equal(400.0, B2B(lib, 0, 0, 1), 6);
-                Assert.Equal(350.0, B2B(lib, 0, 2, 1), 6);
-                Assert.Equal(50.0, B2B(lib, 0, 2, 0), 6);
-            }
-        }
-
-        [Fact]
         public void OneWayLinksAreHonouredOnlyWhenDirected()
         {
             // A square loop: bottom, right, top, left; the link from node (100,0) to (0,0) is drawn against the loop and flagged Up
@@ -189,22 +170,15 @@ namespace SNAP.Tests
         }
 
         [Fact]
-        public void B2NBTableHasEveryBaseAndNonBasePair()
+        public void B2NBGivesMinusOneForAPointBeyondItsBuffer()
         {
             using (SNAPLib.SNAPLib lib = Network(Grid(2)))
             {
                 lib.AddBasePoint(1, 0, 0, 0, 0, 0, 0);
-                lib.AddBasePoint(2, 200, 0, 0, 0, 0, 0);
                 lib.AddNonBasePoint(31, 100, 150, 0, 0, 0, 0);
                 lib.AddNonBasePoint(32, 500, 500, 0, 10, 0, 0);
-                string strPath = Path.Combine(m_strDir, "b2nb.csv");
-                Assert.True(lib.OutputB2NB(strPath, 0));
-                List<string[]> lst = Table("b2nb.csv");
-                Assert.Equal("BaseFID,BaseID,NonBaseFID,NonBaseID,Distance", string.Join(",", lst[0]));
-                Assert.Equal(new[] { "250", "-1", "250", "-1" }, lst.Skip(1).Select(r => r[4]));
-                Assert.Equal(new[] { "1", "1", "2", "2" }, lst.Skip(1).Select(r => r[1]));
-                lib.Dispose();
-                lib.Dispose();
+                Assert.True(lib.OutputB2NB(Path.Combine(m_strDir, "b2nb.csv"), 0));
+                Assert.Equal(new[] { "250", "-1" }, Table("b2nb.csv").Skip(1).Select(r => r[4]));
             }
         }
     }

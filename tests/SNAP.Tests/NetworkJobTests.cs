@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using ESRI.ArcGIS.ADF.BaseClasses;
 using Microsoft.Win32;
 using SNAP_ArcMap;
 using Xunit;
@@ -10,7 +13,7 @@ namespace SNAP.Tests
 {
     /// <summary>
     /// The network jobs through their analysis classes as the commands create them: Voronoi, B2B, B2NB, topology,
-    /// the network check every analysis runs, settings and licence registration.
+    /// the network check every analysis runs, settings, licence registration and the wiring of the menus.
     /// </summary>
     public class NetworkJobTests : JobHost
     {
@@ -135,7 +138,7 @@ namespace SNAP.Tests
         }
 
         [Fact]
-        public void SettingsAreSavedAndReadByTheNextAnalysis()
+        public void SettingsAreSavedAndTheNextDialogOutputsToTheSavedFolder()
         {
             const string strKey = @"HKEY_CURRENT_USER\SOFTWARE\LORDATOR\Setting";
             object objPath = Registry.GetValue(strKey, "DefaultPath", null), objTolerance = Registry.GetValue(strKey, "VertexTolerance", null);
@@ -144,28 +147,55 @@ namespace SNAP.Tests
                 using (frmSetting frm = new frmSetting())
                 {
                     frm.Show();
-                    frm.Controls.OfType<TextBox>().First().Text = m_strDir;
-                    frm.Controls.OfType<TextBox>().Last().Text = "0.5";
-                    frm.Controls.OfType<Button>().Single(b => b.Text == Message(255)).PerformClick();
+                    Func<string, string, List<string>> fSave = (strPath, strTolerance) =>
+                    {
+                        ((TextBox)frm.Controls.Find("txtDefaultPath", true).Single()).Text = strPath;
+                        ((TextBox)frm.Controls.Find("txtVertexTolerance", true).Single()).Text = strTolerance;
+                        bool blnOK;
+                        return Answering(() => { ((Button)frm.Controls.Find("btnOK", true).Single()).PerformClick(); return true; }, out blnOK, "OK");
+                    };
+                    Assert.Equal(new[] { Message(120) }, fSave(Dir + "missing", "0.5"));
+                    Assert.Equal(new[] { Message(122) }, fSave(m_strDir, "half"));
+                    Assert.Empty(fSave(m_strDir, "0.5"));
                 }
                 TSControlRegister.PSControlRegister pReg = new TSControlRegister.PSControlRegister();
                 pReg.OpenSubKey();
                 Assert.Equal(m_strDir, pReg.GetDefaultKey());
                 Assert.Equal(0.5, pReg.GetVertexTolerance());
                 pReg.CloseSubKey();
-                // two links 0.3 apart now share a node: no network warning
-                AddNetwork(new[] { new double[] { 0, 0, 100, 0 }, new double[] { 100.3, 0, 200, 0 } });
-                AddPoints("pts", new double[] { 0, 0 }, new double[] { 200, 0 });
-                bool blnOK;
-                Assert.Equal(new[] { Message(57) }, Answering(B2B("b2b").Excecute, out blnOK, "OK"));
+                using (frmB2BDistance frm = new frmB2BDistance(new amB2BDistance(m_application)))
+                    Assert.StartsWith(Dir, ((TextBox)frm.Controls.Find("txtOutputPath1", true).Single()).Text);
             }
             finally
             {
-                cmmnArcMap.SetVertexTolerance(0);
                 using (RegistryKey key = Registry.CurrentUser.CreateSubKey(@"SOFTWARE\LORDATOR\Setting"))
                 {
                     if (objPath == null) key.DeleteValue("DefaultPath", false); else key.SetValue("DefaultPath", objPath);
                     if (objTolerance == null) key.DeleteValue("VertexTolerance", false); else key.SetValue("VertexTolerance", objTolerance);
+                }
+            }
+        }
+
+        [Fact]
+        public void EveryMenuItemNamesACommandThatIsEnabled()
+        {
+            // the add-in's classes by the ProgID they carry, as the host resolves the items of its command bars
+            Dictionary<string, Type> dicProgId = typeof(cmdSetting).Assembly.GetTypes().Where(t => t.GetCustomAttribute<ProgIdAttribute>() != null)
+                .ToDictionary(t => t.GetCustomAttribute<ProgIdAttribute>().Value);
+            foreach (object bar in new object[] { new LORDATORToolbar10(), new mnuMain10(), new mnuClustering10() })
+            {
+                BaseToolbar toolbar = bar as BaseToolbar;
+                for (int i = 0; i < (toolbar != null ? toolbar.ItemCount : ((BaseMenu)bar).ItemCount); i++)
+                {
+                    string strProgId;
+                    bool blnBeginGroup;
+                    if (toolbar != null) toolbar.GetItemInfo(i, out strProgId, out blnBeginGroup); else ((BaseMenu)bar).GetItemInfo(i, out strProgId, out blnBeginGroup);
+                    Type type;
+                    Assert.True(dicProgId.TryGetValue(strProgId, out type), strProgId);
+                    BaseCommand cmd = Activator.CreateInstance(type) as BaseCommand;
+                    if (cmd == null) continue;     // the toolbar's menu, whose items come next
+                    cmd.OnCreate(m_application);
+                    Assert.True(cmd.Enabled, strProgId);
                 }
             }
         }

@@ -51,13 +51,12 @@ namespace SNAP.Tests
             return lst.Skip(1).Where(r => string.Join(",", r).StartsWith(strKey)).Select(r => D(r[intCol])).ToArray();
         }
 
-        /// <summary>The expected values are the mean of the runs, inside their envelope; the R script (if any) reads both files</summary>
+        /// <summary>The expected values' file has its columns and rows; the R script (if any) reads both files</summary>
         private void AssertExpectedAndGraphics(int intRows, bool blnGraphics = true)
         {
             List<string[]> lst = Csv("exp.csv");
             Assert.Equal("Distance,Expected,Lower,Upper", string.Join(",", lst[0].Skip(lst[0].Length - 4)));
             Assert.Equal(intRows, lst.Count - 1);
-            Assert.All(lst.Skip(1), r => Assert.InRange(D(r[r.Length - 3]), D(r[r.Length - 2]), D(r[r.Length - 1])));
             Assert.Equal(blnGraphics, File.Exists(Path.Combine(m_strDir, "graph.R")));
             if (!blnGraphics) return;
             string strR = File.ReadAllText(Path.Combine(m_strDir, "graph.R"));

@@ -238,7 +238,7 @@ namespace SNAPLib
         {
             if (tbl == Table.Cluster) return OutputCluster(strFilePath);
             if (mth != m_mthResult || string.IsNullOrEmpty(strFilePath)) return false;
-            if (!Path.HasExtension(LocalPath(strFilePath))) strFilePath += tbl == Table.RGraphics ? ".R" : ".csv";
+            if (!Path.HasExtension(strFilePath)) strFilePath += tbl == Table.RGraphics ? ".R" : ".csv";
             if (tbl == Table.RGraphics) return m_strObservedPath != null && m_strExpectedPath != null && WriteFile(strFilePath, null, RScript(mth));
             bool blnLocal = IsLocal(mth);
             int[] aryColumn = tbl == Table.Observed ? new[] { 0 } : new[] { 1, 2, 3 };

@@ -173,13 +173,13 @@ namespace SNAPLib
             return WriteFile(strFilePath, strHeader, lstRow);
         }
 
-        /// <summary>ヘッダ行と各行を書く。Windows形式の区切り（\）も受け付ける</summary>
+        /// <summary>ヘッダ行と各行を書く</summary>
         private bool WriteFile(string strFilePath, string strHeader, IEnumerable<string> lstRow)
         {
             if (string.IsNullOrEmpty(strFilePath)) return false;
             try
             {
-                using (StreamWriter sw = new StreamWriter(LocalPath(strFilePath), false, new UTF8Encoding(false)))
+                using (StreamWriter sw = new StreamWriter(strFilePath, false, new UTF8Encoding(false)))
                 {
                     if (strHeader != null) sw.WriteLine(strHeader);
                     foreach (string strRow in lstRow) sw.WriteLine(strRow);
@@ -189,11 +189,6 @@ namespace SNAPLib
             }
             catch (IOException) { return false; }
             catch (UnauthorizedAccessException) { return false; }
-        }
-
-        private static string LocalPath(string strFilePath)
-        {
-            return Path.DirectorySeparatorChar == '\\' ? strFilePath : strFilePath.Replace('\\', Path.DirectorySeparatorChar);
         }
 
         #endregion

@@ -298,10 +298,6 @@ namespace SNAP_ArcMap.Properties {
         internal static string MSG_250 { get { return ResourceManager.GetString("MSG_250", resourceCulture); } }
         internal static string MSG_251 { get { return ResourceManager.GetString("MSG_251", resourceCulture); } }
         internal static string MSG_252 { get { return ResourceManager.GetString("MSG_252", resourceCulture); } }
-        internal static string MSG_253 { get { return ResourceManager.GetString("MSG_253", resourceCulture); } }
-        internal static string MSG_254 { get { return ResourceManager.GetString("MSG_254", resourceCulture); } }
-        internal static string MSG_255 { get { return ResourceManager.GetString("MSG_255", resourceCulture); } }
-        internal static string MSG_256 { get { return ResourceManager.GetString("MSG_256", resourceCulture); } }
         [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Advanced)]
         internal static System.Globalization.CultureInfo Culture { get { return resourceCulture; } set { resourceCulture = value; } }
     }

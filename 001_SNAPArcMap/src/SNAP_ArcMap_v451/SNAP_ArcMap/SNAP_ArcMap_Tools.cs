@@ -31,14 +31,6 @@ namespace SNAP_ArcMap
         }
 
         /// <summary>
-        /// Vertex共有設定を変える（設定画面で保存したとき，次の解析から使う）
-        /// </summary>
-        public static void SetVertexTolerance(double dblVertexTolerance)
-        {
-            pvVertexTolerance = dblVertexTolerance;
-        }
-
-        /// <summary>
         /// SetBoundary
         /// </summary>
         /// <param name="strNetworkLayerName"></param>
