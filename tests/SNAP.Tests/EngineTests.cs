@@ -64,7 +64,7 @@ namespace SNAP.Tests
             {
                 lib.AddBasePoint(7, 50, 10, 0, 0, 2.5, 0);
                 lib.AddBasePoint(8, 150, 190, 0, 5, 0, 0);
-                lib.AddNonBasePoint(9, 120, 104, 0, 5, 0, 0);
+                lib.AddNonBasePoint(9, 120, 104, 0, 5, 4, 0);
                 lib.AddNonBasePoint(10, 130, 198, 0, 0, 0, 0);     // nearer a link of the next index cell than one of its own
                 List<string[]> lstAP = Records(lib.MoveFirstAP, lib.EOLAP, lib.GetRecordAP, lib.MoveNextAP);
                 List<string[]> lstNAP = Records(lib.MoveFirstNAP, lib.EOLNAP, lib.GetRecordNAP, lib.MoveNextNAP);
@@ -74,6 +74,7 @@ namespace SNAP.Tests
                 Assert.Equal(10.0, D(lstAP[0][7]), 6);
                 Assert.Equal(2.5, D(lstAP[0][8]), 6);
                 Assert.Equal(new[] { 120.0, 100.0 }, new[] { D(lstAP[1][1]), D(lstAP[1][2]) });
+                Assert.Equal(4.0, D(lstAP[1][8]), 6);     // a non-base point keeps its value too
                 // 10 m from the grid with a 5 m buffer: left out as a non-access point where it stands
                 Assert.Equal("8", lstNAP.Single()[0]);
                 Assert.Equal(new[] { 150.0, 190.0, 2 }, new[] { D(lstNAP[0][1]), D(lstNAP[0][2]), D(lstNAP[0][4]) });
@@ -96,6 +97,17 @@ namespace SNAP.Tests
                 List<string[]> lstAP = Records(lib.MoveFirstAP, lib.EOLAP, lib.GetRecordAP, lib.MoveNextAP);
                 Assert.Equal(lstAP[0][5], lstAP[1][5]);
                 Assert.Equal(2, int.Parse(lstAP[0][9]));
+            }
+        }
+
+        [Fact]
+        public void LinkWithinTheVertexToleranceIsLeftOutAndTheLinksAfterItKept()
+        {
+            // the first link's ends lie closer than the tolerance (0.001), so they share one node
+            using (SNAPLib.SNAPLib lib = Network(new[] { new double[] { 0, 0, 0.0005, 0 }, new double[] { 0, 0, 100, 0 }, new double[] { 100, 0, 100, 50 } }))
+            {
+                Assert.Equal(new[] { "2", "3" }, Segments(lib).Select(r => r[12]));
+                Assert.True(lib.CheckNetwork());
             }
         }
 

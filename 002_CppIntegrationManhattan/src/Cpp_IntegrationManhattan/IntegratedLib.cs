@@ -85,7 +85,7 @@ public partial class SNAPLib : IDisposable
 	}
 	public unsafe bool AddNonBasePoint(int lngID, double dblX, double dblY, double dblZ, double dblBuffer, double dblZValue, double dblAdditiveValue)
 	{
-		return PSSNAP.AddNonBasePoint(this.PSSNAP_, lngID, dblX, dblY, dblZ, dblBuffer);
+		return PSSNAP.AddNonBasePoint(this.PSSNAP_, lngID, dblX, dblY, dblZ, dblBuffer, dblZValue, dblAdditiveValue);
 	}
 	public unsafe bool AddNonBasePoint(int lngID, double dblX, double dblY, double dblZ, double dblBuffer)
 	{

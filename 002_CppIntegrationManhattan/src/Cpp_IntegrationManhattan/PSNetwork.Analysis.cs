@@ -32,7 +32,7 @@ namespace SNAPLib
 
         /// <summary>
         /// ネットワークドロネー図：ボロノイセルが接する（区間の両端の生成点が違う）二つの生成点を，
-        /// その間の最短経路の区間で結ぶ。ラベル "A-B"（グループ番号），AcsPntID は辺の番号，FromVal/ToVal は A からの距離
+        /// その間の最短経路の区間で結ぶ。ラベル "A-B"（グループ番号），AcsPntID は辺の番号，FromVal/ToVal は経路の始点（A，一方通行で A から行けなければ B）からの距離
         /// </summary>
         public bool CalcDelaunay(int intDirection)
         {

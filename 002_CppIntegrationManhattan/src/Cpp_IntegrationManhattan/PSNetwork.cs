@@ -114,6 +114,7 @@ namespace SNAPLib
             if (dblLogicalLength < 0 || m_lstNode.Count > m_intNetworkNodeCount) return false;
             int intFrom = FindOrAddNode(dblX1, dblY1, dblZ1);
             int intTo = FindOrAddNode(dblX2, dblY2, dblZ2);
+            m_intNetworkNodeCount = m_lstNode.Count;
             if (intFrom == intTo) return false;
             PSLink pLink = new PSLink();
             pLink.m_lngID = lngID;
@@ -124,7 +125,6 @@ namespace SNAPLib
             pLink.m_intTo = intTo;
             m_lstLink.Add(pLink);
             AddPiece(m_lstLink.Count - 1, intFrom, intTo, 0.0, 1.0);
-            m_intNetworkNodeCount = m_lstNode.Count;
             ClearResults();
             return true;
         }

@@ -65,6 +65,8 @@ namespace SNAPLib
         { return N(p).AddPoint(true, lngID, dblX, dblY, dblZ, dblBuffer, dblZValue, 0.0); }
         public static bool AddBasePoint(PSSNAP* p, int lngID, double dblX, double dblY, double dblZ, double dblBuffer)
         { return N(p).AddPoint(true, lngID, dblX, dblY, dblZ, dblBuffer, 0.0, 0.0); }
+        public static bool AddNonBasePoint(PSSNAP* p, int lngID, double dblX, double dblY, double dblZ, double dblBuffer, double dblZValue, double dblAdditiveValue)
+        { return N(p).AddPoint(false, lngID, dblX, dblY, dblZ, dblBuffer, dblZValue, dblAdditiveValue); }
         public static bool AddNonBasePoint(PSSNAP* p, int lngID, double dblX, double dblY, double dblZ, double dblBuffer)
         { return N(p).AddPoint(false, lngID, dblX, dblY, dblZ, dblBuffer, 0.0, 0.0); }
 
