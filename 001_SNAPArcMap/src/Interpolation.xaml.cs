@@ -64,6 +64,7 @@ namespace SNAP_ArcMap
                 System.Windows.Forms.MessageBox.Show(SNAP_ArcMap.Properties.Resources.MSG_24, "Error",
                     System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
                 this.Close();
+                return;
             }
 
             mInterpolation.SetPointLayerNameToComboBox(this.cboBasicPoint_Layer);
@@ -170,6 +171,7 @@ namespace SNAP_ArcMap
 
             this.mInterpolation.Network_Layer = this.cboNetwork_Layer.Text;
             this.mInterpolation.Network_GroupNoField = this.cboNetwork_GroupNoField.Text;
+            this.mInterpolation.Network_LogicalLengthField = this.cboNetwork_LogicalLenFld.Text;
 
 
 
@@ -269,7 +271,6 @@ namespace SNAP_ArcMap
 
         protected override void Dispose(bool disposing)
         {
-            ESRI.ArcGIS.ADF.COMSupport.AOUninitialize.Shutdown();
             if (disposing && (components != null))
             {
                 components.Dispose();

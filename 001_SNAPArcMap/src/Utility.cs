@@ -61,7 +61,7 @@ namespace SNAP_ArcMap
 
                 return false;
             }
-            intPos = strFileName.IndexOf(".");
+            intPos = strFileName.LastIndexOf(".");
             if (intPos > 0)
             {
                 strFileName = strFileName.Substring(0, intPos);
@@ -116,7 +116,7 @@ namespace SNAP_ArcMap
             aryFileName = System.IO.Directory.GetFiles(strDir, strFileName1 + ".*");
             foreach (string strDelFilePath in aryFileName)
             {
-                strExt = strDelFilePath.Substring(strDir.Length + strFileName1.Length, 4);
+                strExt = strDelFilePath.Substring(strDir.Length + strFileName1.Length);
                 System.IO.File.Copy(strDelFilePath, strDir + strFileName2 + strExt);
             }
         }

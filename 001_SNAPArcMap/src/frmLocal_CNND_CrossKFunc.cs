@@ -10,7 +10,6 @@ namespace SNAP_ArcMap
 
         protected override void Dispose(bool disposing)
         {
-            ESRI.ArcGIS.ADF.COMSupport.AOUninitialize.Shutdown();
             if (disposing && (components != null))
             {
                 components.Dispose();
@@ -80,6 +79,7 @@ namespace SNAP_ArcMap
                 MessageBox.Show(SNAP_ArcMap.Properties.Resources.MSG_11, "Error",
                                         MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 this.Close();
+                return;
             }
 
             // 基準点（レイヤ名）
@@ -260,6 +260,7 @@ namespace SNAP_ArcMap
 
             m_Local_CNND_CrossKFunc.Network_Layer = cboNetwork_Layer.Text;
             m_Local_CNND_CrossKFunc.Network_GroupNoField = cboNetwork_GroupNoField.Text;
+            m_Local_CNND_CrossKFunc.Network_LogicalLengthField = cboNetwork_LogicalLenFld.Text;
             m_Local_CNND_CrossKFunc.DirectedField = cboDirectedField.Text;
 
             int intDirection = 0;

@@ -86,6 +86,7 @@ namespace ESRI.ArcGIS.DataSourcesFile
 
         public IWorkspace Workspace { get { return m_workspace; } }
         public string BrowseName { get { return m_strName; } }
+        public string ShapeFieldName { get { return ShapeField < 0 ? "" : m_fields.get_Field(ShapeField).Name; } }
         public IFields Fields { get { return m_fields; } }
         public esriGeometryType ShapeType { get { return GeometryDef == null ? esriGeometryType.esriGeometryNull : GeometryDef.GeometryType; } }
         public int FeatureCount(IQueryFilter filter) { return m_rows.Count; }

@@ -31,6 +31,7 @@ namespace ESRI.ArcGIS.Geodatabase
         int FindField(string name);
         IFeatureCursor Search(IQueryFilter filter, bool recycling);
         esriGeometryType ShapeType { get; }
+        string ShapeFieldName { get; }
         IFields Fields { get; }
         void AddField(IField field);
         void DeleteField(IField field);

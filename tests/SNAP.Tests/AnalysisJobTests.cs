@@ -75,7 +75,8 @@ namespace SNAP.Tests
             am.Dir1 = Dir;
             am.FileName1 = "rp";
             bool blnOK;
-            Assert.Equal(new[] { Message(109) }, Answering(am.Excecute, out blnOK, "OK"));
+            // the engine's records read alike where decimals are written with a comma
+            Assert.Equal(new[] { Message(109) }, Answering(InCommaCulture(am.Excecute), out blnOK, "OK"));
             Assert.True(blnOK);
             Assert.Equal("rp", LayerNames().Last());
             List<IAttributesTable> lstRow = Read("rp");

@@ -70,7 +70,8 @@ namespace SNAP.Tests
             am.BandWidth = 100;
             am.CellWidth = 10;
             bool blnOK;
-            Assert.Equal(new[] { Message(109) }, Answering(am.Excecute, out blnOK, "OK"));
+            // the engine's records read alike where decimals are written with a comma
+            Assert.Equal(new[] { Message(109) }, Answering(InCommaCulture(am.Excecute), out blnOK, "OK"));
             Assert.True(blnOK);
             Assert.Equal(new[] { "net", "pts", "kd", "kdpt" }, LayerNames());
             List<IAttributesTable> lst = Read("kd");

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -30,11 +31,15 @@ namespace SNAP.Tests
         /// <summary>The output folder as the dialogs hand it on (ending with the separator)</summary>
         protected string Dir { get { return m_strDir + Path.DirectorySeparatorChar; } }
 
-        /// <summary>A network layer "net": each link (x1, y1, x2, y2) with GrpNo = its number and Dir = 1 (2 where listed)</summary>
+        /// <summary>
+        /// A network layer "net": each link (x1, y1, x2, y2) with GrpNo = its number, Dir = 1 (2 where listed)
+        /// and the integer LogLen = twice its drawn length
+        /// </summary>
         protected void AddNetwork(double[][] aryLink, params int[] aryUp)
         {
             AddLayer("net", aryLink.Select((s, i) => new Feature(m_factory.CreateLineString(new[] { new Coordinate(s[0], s[1]), new Coordinate(s[2], s[3]) }),
-                new AttributesTable { { "GrpNo", i + 1 }, { "Dir", aryUp.Contains(i + 1) ? 2 : 1 } })));
+                new AttributesTable { { "GrpNo", i + 1 }, { "Dir", aryUp.Contains(i + 1) ? 2 : 1 },
+                    { "LogLen", (int)Math.Round(2 * Math.Sqrt((s[2] - s[0]) * (s[2] - s[0]) + (s[3] - s[1]) * (s[3] - s[1]))) } })));
         }
 
         /// <summary>A point layer: each point (x, y) with ID = its number and Value (the third number, if any)</summary>
@@ -86,6 +91,18 @@ namespace SNAP.Tests
                 blnResult = fRun();
             }
             return lstMessage;
+        }
+
+        /// <summary>fRun under a culture that writes decimals with a comma</summary>
+        protected static Func<bool> InCommaCulture(Func<bool> fRun)
+        {
+            return () =>
+            {
+                CultureInfo culture = CultureInfo.CurrentCulture;
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                try { return fRun(); }
+                finally { CultureInfo.CurrentCulture = culture; }
+            };
         }
 
         /// <summary>The network layer "net" as the dialogs hand it on</summary>

@@ -74,6 +74,15 @@ namespace SNAP.Tests
             Assert.Equal(7, lst.Count);
             Assert.Equal("210", lst.Single(r => r[1] == "1" && r[3] == "2")[4]);
             Assert.Equal("160", lst.Single(r => r[1] == "3" && r[3] == "2")[4]);
+            // from the dialog, with the integer LogLen as the logical length: every distance doubles
+            using (frmB2BDistance frm = new frmB2BDistance(new amB2BDistance(m_application)))
+            {
+                frm.Show();
+                ((ComboBox)frm.Controls.Find("cboNetwork_LogicalLenFld", true).Single()).SelectedItem = "LogLen";
+                ((TextBox)frm.Controls.Find("txtOutputPath1", true).Single()).Text = Dir + "b2blen.csv";
+                Answering(() => { ((Button)frm.Controls.Find("btnExecute", true).Single()).PerformClick(); return true; }, out blnOK, "OK");
+            }
+            Assert.Equal("420", Csv("b2blen.csv").Single(r => r[1] == "0" && r[3] == "1")[4]);
         }
 
         [Fact]

@@ -15,7 +15,6 @@ namespace SNAP_ArcMap
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
-            ESRI.ArcGIS.ADF.COMSupport.AOUninitialize.Shutdown();
             if (disposing && (components != null))
             {
                 components.Dispose();
@@ -215,6 +214,7 @@ namespace SNAP_ArcMap
             m_Polygon.Network_3D = chkNetwork_3D.Checked;
             m_Polygon.Network_Layer = this.cboNetwork_Layer.Text;
             m_Polygon.Network_GroupNoField = this.cboNetwork_GroupNoField.Text;
+            m_Polygon.Network_LogicalLengthField = this.cboNetwork_LogicalLenFld.Text;
 
             Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
             m_Polygon.Excecute();

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 
@@ -83,15 +84,15 @@ namespace SNAP_ArcMap
                     strVal = m_snap.GetRecordRP();
                     vals = strVal.Split(delimiterChars);
 
-                    pPoint.X = Double.Parse(vals[1]);
-                    pPoint.Y = Double.Parse(vals[2]);
-                    pPoint.Z = Double.Parse(vals[3]);
+                    pPoint.X = Double.Parse(vals[1], CultureInfo.InvariantCulture);
+                    pPoint.Y = Double.Parse(vals[2], CultureInfo.InvariantCulture);
+                    pPoint.Z = Double.Parse(vals[3], CultureInfo.InvariantCulture);
 
                     pFeatureBuffer.Shape = pPoint;
                     pFeatureBuffer.set_Value(intFieldID[0], vals[0].Trim());
-                    pFeatureBuffer.set_Value(intFieldID[1], Double.Parse(vals[1]));
-                    pFeatureBuffer.set_Value(intFieldID[2], Double.Parse(vals[2]));
-                    pFeatureBuffer.set_Value(intFieldID[3], Double.Parse(vals[3]));
+                    pFeatureBuffer.set_Value(intFieldID[1], Double.Parse(vals[1], CultureInfo.InvariantCulture));
+                    pFeatureBuffer.set_Value(intFieldID[2], Double.Parse(vals[2], CultureInfo.InvariantCulture));
+                    pFeatureBuffer.set_Value(intFieldID[3], Double.Parse(vals[3], CultureInfo.InvariantCulture));
 
                     pFeatureCursor.InsertFeature(pFeatureBuffer);
 

@@ -31,8 +31,6 @@ namespace SNAP_ArcMap
         /// </summary>
         protected override void Dispose(bool disposing)
         {
-            // Release ArcObjects
-            ESRI.ArcGIS.ADF.COMSupport.AOUninitialize.Shutdown();
             if (disposing)
             {
                 if (components != null)
@@ -362,6 +360,7 @@ namespace SNAP_ArcMap
             {
                 MessageBox.Show(SNAP_ArcMap.Properties.Resources.MSG_36, "Error", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 this.Close();
+                return;
             }
 
             // 基準点
@@ -503,6 +502,7 @@ namespace SNAP_ArcMap
 
             m_NND_KFunc.Network_Layer = cboNetwork_Layer.Text; //線レイヤ
             m_NND_KFunc.Network_GroupNoField = cboNetwork_GroupNoField.Text; //グループ番号（線）
+            m_NND_KFunc.Network_LogicalLengthField = cboNetwork_LogicalLenFld.Text;
             m_NND_KFunc.DirectedField = cboDirectedField.Text; //方向性（線）
 
             //方向性オプション

@@ -6,7 +6,6 @@ namespace SNAP_ArcMap
 
         protected override void Dispose(bool disposing)
         {
-            ESRI.ArcGIS.ADF.COMSupport.AOUninitialize.Shutdown();
             if (disposing && (components != null))
             {
                 components.Dispose();

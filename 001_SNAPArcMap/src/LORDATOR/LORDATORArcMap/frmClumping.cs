@@ -37,6 +37,7 @@ namespace SNAP_ArcMap
             {
                 System.Windows.Forms.MessageBox.Show(SNAP_ArcMap.Properties.Resources.MSG_8, "Error", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 this.Close();
+                return;
             }
 
             //2. Basic point layer
@@ -87,6 +88,7 @@ namespace SNAP_ArcMap
             this.m_Clumping.Network_3D = false;
             this.m_Clumping.Network_Layer = this.cboNetwork_Layer.Text;
             this.m_Clumping.Network_GroupNoField = this.cboNetwork_GroupNoField.Text;
+            this.m_Clumping.Network_LogicalLengthField = this.cboNetwork_LogicalLenFld.Text;
 
 
             //5. Directed option

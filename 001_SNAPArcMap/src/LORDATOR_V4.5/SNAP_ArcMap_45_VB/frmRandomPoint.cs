@@ -20,7 +20,6 @@ namespace SNAP_ArcMap
 
         protected override void Dispose( bool disposing )
         {
-            ESRI.ArcGIS.ADF.COMSupport.AOUninitialize.Shutdown();
             if( disposing )
             {
                 if(components != null)
@@ -168,6 +167,7 @@ namespace SNAP_ArcMap
             m_RandomPoint.Network_Layer = this.cboNetwork_Layer.Text;
             //Network_GroupNoField
             m_RandomPoint.Network_GroupNoField = this.cboNetwork_GroupNoField.Text;
+            m_RandomPoint.Network_LogicalLengthField = this.cboNetwork_LogicalLenFld.Text;
 
             System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
             blnRes = m_RandomPoint.Excecute();

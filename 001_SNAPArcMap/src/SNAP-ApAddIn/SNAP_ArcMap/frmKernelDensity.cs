@@ -50,6 +50,7 @@ namespace SNAP_ArcMap
                 System.Windows.Forms.MessageBox.Show(Properties.Resources.MSG_28,
                  "Error", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 this.Close();
+                return;
             }
             m_KernelDensity.SetPointLayerNameToComboBox(cboBasicPoint_Layer);
             if (cboBasicPoint_Layer.Items.Count == 0)
@@ -134,6 +135,7 @@ namespace SNAP_ArcMap
             m_KernelDensity.Network_3D = false;
             m_KernelDensity.Network_Layer = this.cboNetwork_Layer.Text;
             m_KernelDensity.Network_GroupNoField = this.cboNetwork_GroupNoField.Text;
+            m_KernelDensity.Network_LogicalLengthField = this.cboNetwork_LogicalLenFld.Text;
             m_KernelDensity.BasicPoint_Layer = this.cboBasicPoint_Layer.Text;
             m_KernelDensity.BasicPoint_GroupNoField = this.cboBasicPoint_GroupNoField.Text;
 
@@ -209,7 +211,6 @@ namespace SNAP_ArcMap
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
-            ESRI.ArcGIS.ADF.COMSupport.AOUninitialize.Shutdown();
             if (disposing && (components != null))
             {
                 components.Dispose();

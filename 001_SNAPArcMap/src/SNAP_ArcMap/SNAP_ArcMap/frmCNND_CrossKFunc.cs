@@ -72,10 +72,6 @@ namespace SNAP_ArcMap
 		/// 使用されているリソースに後処理を実行します。
 		protected override void Dispose( bool disposing )
 		{
-			// Shutdown ArcGIS COM infrastructure, should happen after all licensed code has been released and before application shutdown.
-			// This implements the method as described in: http://arcobjectshelp.esri.com/ArcGISDesktop/10.2/index.cfm?TopicName=Shutting_down_ArcGIS_COM_infrastructure
-			ESRI.ArcGIS.ADF.COMSupport.AOUninitialize.Shutdown();
-
 			if( disposing )
 			{
 				if ( components != null )
@@ -394,6 +390,7 @@ namespace SNAP_ArcMap
             {
                 MessageBox.Show(Properties.Resources.MSG_11, "Error", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 Close();
+                return;
             }
             m_CNND_CrossKFunc.SetPointLayerNameToComboBox(cboBasicPoint_Layer);
             if (cboBasicPoint_Layer.Items.Count == 0)
@@ -533,6 +530,7 @@ namespace SNAP_ArcMap
             m_CNND_CrossKFunc.Network_3D = false;
             m_CNND_CrossKFunc.Network_Layer = cboNetwork_Layer.Text;
             m_CNND_CrossKFunc.Network_GroupNoField = cboNetwork_GroupNoField.Text;
+            m_CNND_CrossKFunc.Network_LogicalLengthField = cboNetwork_LogicalLenFld.Text;
             m_CNND_CrossKFunc.DirectedField = cboDirectedField.Text;
             int direction = 0;
             if (radOutward.Checked)

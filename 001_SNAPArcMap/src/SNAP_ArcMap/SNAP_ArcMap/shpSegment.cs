@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 
 using System.Windows.Forms;
@@ -159,33 +160,33 @@ namespace SNAP_ArcMap
                         if ((intTargetFlg != 1) || (int.Parse(strArray[17]) != 0))
                         {
                             // From
-                            pSFromPoint.X = double.Parse(strArray[1]);
-                            pSFromPoint.Y = double.Parse(strArray[2]);
+                            pSFromPoint.X = double.Parse(strArray[1], CultureInfo.InvariantCulture);
+                            pSFromPoint.Y = double.Parse(strArray[2], CultureInfo.InvariantCulture);
 
                             // exsit zvalue
                             if (UseValueToZ == 0)
                             {
-                                pSFromPoint.Z = double.Parse(strArray[3]);
+                                pSFromPoint.Z = double.Parse(strArray[3], CultureInfo.InvariantCulture);
                             }
                             else
                             {
-                                pSFromPoint.Z = double.Parse(strArray[13]);
+                                pSFromPoint.Z = double.Parse(strArray[13], CultureInfo.InvariantCulture);
                             }
 
                             pPolyline.FromPoint = pSFromPoint;
 
                             // To
-                            pEToPoint.X = double.Parse(strArray[4]);
-                            pEToPoint.Y = double.Parse(strArray[5]);
+                            pEToPoint.X = double.Parse(strArray[4], CultureInfo.InvariantCulture);
+                            pEToPoint.Y = double.Parse(strArray[5], CultureInfo.InvariantCulture);
 
                             // exsit zvalue
                             if (UseValueToZ == 0)
                             {
-                                pEToPoint.Z = double.Parse(strArray[6]);
+                                pEToPoint.Z = double.Parse(strArray[6], CultureInfo.InvariantCulture);
                             }
                             else
                             {
-                                pEToPoint.Z = double.Parse(strArray[14]);
+                                pEToPoint.Z = double.Parse(strArray[14], CultureInfo.InvariantCulture);
                             }
 
                             pPolyline.ToPoint = pEToPoint;
@@ -194,28 +195,28 @@ namespace SNAP_ArcMap
 
                             // Set Values
                             ftrBuffer.set_Value(iFieldIdx[0], strArray[0].Trim());      // SgtID
-                            ftrBuffer.set_Value(iFieldIdx[1], double.Parse(strArray[1]));   // From X
-                            ftrBuffer.set_Value(iFieldIdx[2], double.Parse(strArray[2]));   // From Y
-                            ftrBuffer.set_Value(iFieldIdx[3], double.Parse(strArray[3]));   // From Z
-                            ftrBuffer.set_Value(iFieldIdx[4], double.Parse(strArray[4]));   // To X
-                            ftrBuffer.set_Value(iFieldIdx[5], double.Parse(strArray[5]));   // To Y
-                            ftrBuffer.set_Value(iFieldIdx[6], double.Parse(strArray[6]));   // To Z
+                            ftrBuffer.set_Value(iFieldIdx[1], double.Parse(strArray[1], CultureInfo.InvariantCulture));   // From X
+                            ftrBuffer.set_Value(iFieldIdx[2], double.Parse(strArray[2], CultureInfo.InvariantCulture));   // From Y
+                            ftrBuffer.set_Value(iFieldIdx[3], double.Parse(strArray[3], CultureInfo.InvariantCulture));   // From Z
+                            ftrBuffer.set_Value(iFieldIdx[4], double.Parse(strArray[4], CultureInfo.InvariantCulture));   // To X
+                            ftrBuffer.set_Value(iFieldIdx[5], double.Parse(strArray[5], CultureInfo.InvariantCulture));   // To Y
+                            ftrBuffer.set_Value(iFieldIdx[6], double.Parse(strArray[6], CultureInfo.InvariantCulture));   // To Z
                             ftrBuffer.set_Value(iFieldIdx[7], strArray[7]);             // From PointID
                             ftrBuffer.set_Value(iFieldIdx[8], strArray[8]);             // To PointID
-                            ftrBuffer.set_Value(iFieldIdx[9], double.Parse(strArray[9]));   // Length
-                            ftrBuffer.set_Value(iFieldIdx[10], double.Parse(strArray[10])); // Weight
+                            ftrBuffer.set_Value(iFieldIdx[9], double.Parse(strArray[9], CultureInfo.InvariantCulture));   // Length
+                            ftrBuffer.set_Value(iFieldIdx[10], double.Parse(strArray[10], CultureInfo.InvariantCulture)); // Weight
                             ftrBuffer.set_Value(iFieldIdx[11], long.Parse(strArray[11]));   // AccessPointID
-                            ftrBuffer.set_Value(iFieldIdx[12], double.Parse(strArray[13])); // From Value
-                            ftrBuffer.set_Value(iFieldIdx[13], double.Parse(strArray[14])); // To Value
-                            ftrBuffer.set_Value(iFieldIdx[14], double.Parse(strArray[15])); // Average
+                            ftrBuffer.set_Value(iFieldIdx[12], double.Parse(strArray[13], CultureInfo.InvariantCulture)); // From Value
+                            ftrBuffer.set_Value(iFieldIdx[13], double.Parse(strArray[14], CultureInfo.InvariantCulture)); // To Value
+                            ftrBuffer.set_Value(iFieldIdx[14], double.Parse(strArray[15], CultureInfo.InvariantCulture)); // Average
                             ftrBuffer.set_Value(iFieldIdx[15], strArray[16]);       // Delaunay
 
                             // Insert
                             ftrCursor.InsertFeature(ftrBuffer);
                         }
-                        // Move Next
-                        MoveNextRecord();
                     }
+                    // Move Next
+                    MoveNextRecord();
                 }
 
                 // flush

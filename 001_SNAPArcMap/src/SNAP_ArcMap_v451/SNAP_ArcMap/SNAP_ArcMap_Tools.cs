@@ -264,7 +264,7 @@ namespace SNAP_ArcMap
                 IFeature pFeature = pFeatureCursor.NextFeature();
                 while (pFeature != null)
                 {
-                    intGroupNo = (int)pFeature.get_Value(intGroupNoFld);
+                    intGroupNo = Convert.ToInt32(pFeature.get_Value(intGroupNoFld));
 
                     blnReverse = false;
                     if (intDirection > 0)
@@ -348,7 +348,7 @@ namespace SNAP_ArcMap
                     }
 
                     // ***Logacal Length → if there is a real physical value, weighted
-                    dblWeightValue = ((intLogicalLenFld > -1) ? (double)pFeature.get_Value(intLogicalLenFld) / dblTotalLength : 1);
+                    dblWeightValue = ((intLogicalLenFld > -1) ? Convert.ToDouble(pFeature.get_Value(intLogicalLenFld)) / dblTotalLength : 1);
 
                     for (int i = 0; i < intSegmentCnt; i++)
                     {
@@ -451,7 +451,7 @@ namespace SNAP_ArcMap
                 {
                     while (pFeature != null)
                     {
-                        intGroupNo = (int)pFeature.get_Value(intGroupNoFld);
+                        intGroupNo = Convert.ToInt32(pFeature.get_Value(intGroupNoFld));
 
                         if (intAdditiveValueFld < 0)
                         {
@@ -486,7 +486,7 @@ namespace SNAP_ArcMap
                 {
                     while (pFeature != null)
                     {
-                        intGroupNo = (int)pFeature.get_Value(intGroupNoFld);
+                        intGroupNo = Convert.ToInt32(pFeature.get_Value(intGroupNoFld));
 
                         if (intAdditiveValueFld < 0)
                         {
@@ -594,7 +594,7 @@ namespace SNAP_ArcMap
                 {
                     while (pFeature != null)
                     {
-                        intGroupNo = (int)pFeature.get_Value(intGroupNoFld);
+                        intGroupNo = Convert.ToInt32(pFeature.get_Value(intGroupNoFld));
 
                         if (intAdditiveValueFld < 0)
                         {
@@ -616,7 +616,7 @@ namespace SNAP_ArcMap
                             return false;
                         }
 
-                        snap.AddBasePoint(intGroupNo, pPoint.X, pPoint.Y, pPoint.Z, dblBuffer, dblObservedValue);
+                        snap.AddBasePoint(intGroupNo, pPoint.X, pPoint.Y, pPoint.Z, dblBuffer, dblObservedValue, dblAdditiveValue);
 
                         pFeature = pFeatureCursor.NextFeature();
                     }
@@ -625,7 +625,7 @@ namespace SNAP_ArcMap
                 {
                     while (pFeature != null)
                     {
-                        intGroupNo = (int)pFeature.get_Value(intGroupNoFld);
+                        intGroupNo = Convert.ToInt32(pFeature.get_Value(intGroupNoFld));
 
                         if (intAdditiveValueFld < 0)
                         {
@@ -640,7 +640,7 @@ namespace SNAP_ArcMap
 
                         pPoint = (IPoint)pFeature.ShapeCopy;
 
-                        snap.AddBasePoint(intGroupNo, pPoint.X, pPoint.Y, 0.0, dblBuffer, dblObservedValue);
+                        snap.AddBasePoint(intGroupNo, pPoint.X, pPoint.Y, 0.0, dblBuffer, dblObservedValue, dblAdditiveValue);
 
                         pFeature = pFeatureCursor.NextFeature();
                     }
@@ -1039,7 +1039,7 @@ namespace SNAP_ArcMap
             IGeometryDef pGeometryDef;
             IFields pFields = pFeatureClass.Fields;
 
-            int intShape = pFields.FindField("Shape");
+            int intShape = pFields.FindField(pFeatureClass.ShapeFieldName);
             IField pField = pFields.get_Field(intShape);
             pGeometryDef = pField.GeometryDef;
             return pGeometryDef.HasZ;

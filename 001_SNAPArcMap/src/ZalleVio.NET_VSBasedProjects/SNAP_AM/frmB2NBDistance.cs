@@ -251,6 +251,7 @@ namespace SNAP_ArcMap
                 MessageBox.Show(SNAP_ArcMap.Properties.Resources.MSG_4, "Error",
                     MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 Close();
+                return;
             }
 
             m_B2NBDistance.SetPointLayerNameToComboBox(cboBasicPoint_Layer);
@@ -261,6 +262,7 @@ namespace SNAP_ArcMap
                 MessageBox.Show(SNAP_ArcMap.Properties.Resources.MSG_5, "Error",
                     MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 Close();
+                return;
             }
 
             m_B2NBDistance.SetPointLayerNameToComboBox(cboNonBasicPoint_Layer);
@@ -328,6 +330,7 @@ namespace SNAP_ArcMap
             // Network ID
 
             m_B2NBDistance.Network_GroupNoField = cboNetwork_GroupNoField.Text;
+            m_B2NBDistance.Network_LogicalLengthField = cboNetwork_LogicalLenFld.Text;
 
             m_B2NBDistance.DirectedField = cboDirectedField.Text;
 

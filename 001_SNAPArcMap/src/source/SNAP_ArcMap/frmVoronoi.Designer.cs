@@ -15,7 +15,6 @@ namespace SNAP_ArcMap
 
 		protected override void Dispose(bool disposing)
 		{
-			ESRI.ArcGIS.ADF.COMSupport.AOUninitialize.Shutdown();
 			if (disposing && (components != null))
 			{
 				components.Dispose();

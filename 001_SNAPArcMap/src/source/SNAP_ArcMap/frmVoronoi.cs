@@ -124,6 +124,7 @@ namespace SNAP_ArcMap
 			
 			m_Voronoi.Network_Layer = cboNetwork_Layer.Text;
 			m_Voronoi.Network_GroupNoField = cboNetwork_GroupNoField.Text;
+			m_Voronoi.Network_LogicalLengthField = cboNetwork_LogicalLenFld.Text;
 			m_Voronoi.DirectedField = cboDirectedField.Text;
 			int direction = 0;
 			if (radOutward.Checked == true)
@@ -228,6 +229,7 @@ namespace SNAP_ArcMap
 					System.Windows.Forms.MessageBoxButtons.OK,
 					System.Windows.Forms.MessageBoxIcon.Exclamation);
 				Close();
+				return;
 			}
 			m_Voronoi.SetPointLayerNameToComboBox(cboBasicPoint_Layer);
 			if (cboBasicPoint_Layer.Items.Count == 0)

@@ -41,6 +41,7 @@ namespace SNAP_ArcMap
                 MessageBox.Show(Resources.MSG_1, "Error",
                     MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 Close();
+                return;
             }
 
             //BasicPointLayer
@@ -90,6 +91,7 @@ namespace SNAP_ArcMap
             m_B2BDistance.Network_3D = false;
             m_B2BDistance.Network_Layer = cboNetwork_Layer.Text;
             m_B2BDistance.Network_GroupNoField = cboNetwork_GroupNoField.Text;
+            m_B2BDistance.Network_LogicalLengthField = cboNetwork_LogicalLenFld.Text;
             m_B2BDistance.DirectedField = cboDirectedField.Text;
             int intDirection = 0;
             if (radOutward.Checked) {intDirection = 1;}

@@ -149,6 +149,7 @@ namespace SNAP_ArcMap
 			//modify fields
 			m_Network.Network_Layer=this.cboNetwork_Layer.Text;
 			m_Network.Network_GroupNoField =this.cboNetwork_GroupNoField.Text;
+			m_Network.Network_LogicalLengthField = this.cboNetwork_LogicalLenFld.Text;
 					//directed network options
 			m_Network.DirectedField =this.cboDirectedField.Text;
 			int direction=0;
@@ -279,8 +280,6 @@ namespace SNAP_ArcMap
 
 		protected override void Dispose(bool disposing)
 		{
-			ESRI.ArcGIS.ADF.COMSupport.AOUninitialize.Shutdown();
-
 			if (disposing && components != null)
 			{
 				components.Dispose();

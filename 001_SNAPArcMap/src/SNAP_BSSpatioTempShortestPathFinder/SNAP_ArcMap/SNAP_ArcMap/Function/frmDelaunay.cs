@@ -46,6 +46,7 @@ namespace SNAP_ArcMap
             {
                 MessageBox.Show(Resources.MSG_20, "Error", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 this.Close();
+                return;
             }
             m_Delaunay.SetPointLayerNameToComboBox(this.cboBasicPoint_Layer);
             if (this.cboBasicPoint_Layer.Items.Count == 0)
@@ -120,6 +121,7 @@ namespace SNAP_ArcMap
             m_Delaunay.Network_Layer = this.cboNetwork_Layer.Text;
 
             m_Delaunay.Network_GroupNoField = this.cboNetwork_GroupNoField.Text;
+            m_Delaunay.Network_LogicalLengthField = this.cboNetwork_LogicalLenFld.Text;
             m_Delaunay.DirectedField = this.cboDirectedField.Text;
             int intDirection = 0;
             if (radOutward.Checked) { intDirection = 1; }
@@ -199,7 +201,6 @@ namespace SNAP_ArcMap
         }
         protected override void Dispose(bool disposing)
         {
-            AOUninitialize.Shutdown();
             if (disposing && components != null)
             {
                 components.Dispose();

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 using ESRI.ArcGIS.ArcMapUI;
 using ESRI.ArcGIS.DataSourcesFile;
@@ -277,29 +278,29 @@ namespace SNAP_ArcMap
             pPoint = new PointClass();
             pZAware = (IZAware)pPoint;
             pZAware.ZAware = true;
-            pPoint.X = double.Parse(aryData[1]);
-            pPoint.Y = double.Parse(aryData[2]);
+            pPoint.X = double.Parse(aryData[1], CultureInfo.InvariantCulture);
+            pPoint.Y = double.Parse(aryData[2], CultureInfo.InvariantCulture);
 
 
             if (this.UseValueToZ == 0)
             {
-                pPoint.Z = double.Parse(aryData[3]);
+                pPoint.Z = double.Parse(aryData[3], CultureInfo.InvariantCulture);
             }
             else
             {
-                pPoint.Z = double.Parse(aryData[8]);
+                pPoint.Z = double.Parse(aryData[8], CultureInfo.InvariantCulture);
             }
             pFeatureBuffer.Shape = pPoint;
 
             pFeatureBuffer.set_Value(intFieldIndx[0], (object)aryData[0].Trim());   //--ノード番号
-            pFeatureBuffer.set_Value(intFieldIndx[1], (object)double.Parse(aryData[1]));
-            pFeatureBuffer.set_Value(intFieldIndx[2], (object)double.Parse(aryData[2]));
-            pFeatureBuffer.set_Value(intFieldIndx[3], (object)double.Parse(aryData[3]));
+            pFeatureBuffer.set_Value(intFieldIndx[1], (object)double.Parse(aryData[1], CultureInfo.InvariantCulture));
+            pFeatureBuffer.set_Value(intFieldIndx[2], (object)double.Parse(aryData[2], CultureInfo.InvariantCulture));
+            pFeatureBuffer.set_Value(intFieldIndx[3], (object)double.Parse(aryData[3], CultureInfo.InvariantCulture));
             pFeatureBuffer.set_Value(intFieldIndx[4], (object)int.Parse(aryData[4]));
             pFeatureBuffer.set_Value(intFieldIndx[5], (object)aryData[5]);
             pFeatureBuffer.set_Value(intFieldIndx[6], (object)long.Parse(aryData[6]));
-            pFeatureBuffer.set_Value(intFieldIndx[7], (object)double.Parse(aryData[7]));
-            pFeatureBuffer.set_Value(intFieldIndx[8], (object)double.Parse(aryData[8]));
+            pFeatureBuffer.set_Value(intFieldIndx[7], (object)double.Parse(aryData[7], CultureInfo.InvariantCulture));
+            pFeatureBuffer.set_Value(intFieldIndx[8], (object)double.Parse(aryData[8], CultureInfo.InvariantCulture));
             int intTempSgtCnt = int.Parse(aryData[9]);
             pFeatureBuffer.set_Value(intFieldIndx[9], (object)(intTempSgtCnt));
 
