@@ -391,9 +391,7 @@ namespace SNAP_ArcMap
                     DialogResult result = MessageBox.Show(Properties.Resources.MSG_115, "Warning",
                         MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning);
 
-                    DialogResult dResult = result;
-
-                    switch (dResult)
+                    switch (result)
                     {
                         case DialogResult.Yes:
                             // 処理を継続する場合
