@@ -334,20 +334,20 @@ namespace SNAP_ArcMap
             }
 
             //返却用ステータスバー
-            IStatusBar m_pStatusBar = m_pApp.StatusBar;
-            IStepProgressor m_pStepProgressor = m_pStatusBar.ProgressBar;
+            IStatusBar pStatusBar = m_pApp.StatusBar;
+            IStepProgressor pStepProgressor = pStatusBar.ProgressBar;
 
             //初期化
-            m_pStepProgressor.Position = 0;
+            pStepProgressor.Position = 0;
 
             SNAPLib.SNAPLib loSNAP = new SNAPLib.SNAPLib();
 
             try
             {
                 //初期化
-                m_pStatusBar.ShowProgressBar(Properties.Resources.MSG_219, 0, 40, 10, true);
-                m_pStatusBar.StepProgressBar();
-                m_pStatusBar.set_Message(0, Properties.Resources.MSG_220);
+                pStatusBar.ShowProgressBar(Properties.Resources.MSG_219, 0, 40, 10, true);
+                pStatusBar.StepProgressBar();
+                pStatusBar.set_Message(0, Properties.Resources.MSG_220);
 
                 bool flg;
 
@@ -373,8 +373,8 @@ namespace SNAP_ArcMap
                     return false;
                 }
 
-                m_pStatusBar.StepProgressBar();
-                m_pStatusBar.set_Message(0, Properties.Resources.MSG_221);
+                pStatusBar.StepProgressBar();
+                pStatusBar.set_Message(0, Properties.Resources.MSG_221);
 
                 //処理
                 if (!loSNAP.DetectPolygon())
@@ -384,8 +384,8 @@ namespace SNAP_ArcMap
                     return false;
                 }
 
-                m_pStatusBar.StepProgressBar();
-                m_pStatusBar.set_Message(0, Properties.Resources.MSG_222);
+                pStatusBar.StepProgressBar();
+                pStatusBar.set_Message(0, Properties.Resources.MSG_222);
 
                 //ポリゴン生成
                 shpSegment loShp1 = new shpSegment(m_strDir1,
@@ -396,8 +396,8 @@ namespace SNAP_ArcMap
                     return false;
                 }
 
-                m_pStatusBar.StepProgressBar();
-                m_pStatusBar.set_Message(0, Properties.Resources.MSG_223);
+                pStatusBar.StepProgressBar();
+                pStatusBar.set_Message(0, Properties.Resources.MSG_223);
                 //生成したシェープファイルを画面に表示
                 loShp1.AddLayer("AcsPntID", m_pMxDocument, SegmentRendererType.UniqueValueRenderer, false);
 
@@ -411,7 +411,7 @@ namespace SNAP_ArcMap
             }
             finally
             {
-                m_pStatusBar.HideProgressBar();
+                pStatusBar.HideProgressBar();
 
                 //開放
                 loSNAP.Dispose();
