@@ -566,8 +566,7 @@ namespace SNAP_ArcMap
                             return false;
                         }
 				
-                        double Y = -1;
-                        if (!pSNAPLib.CalcShortestPath(m_intDirection, Y, true))
+                        if (!pSNAPLib.CalcShortestPath(m_intDirection, -1, true))
                         {
                             System.Windows.Forms.MessageBox.Show(SNAP_ArcMap.Properties.Resources.MSG_118, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                             return false;
