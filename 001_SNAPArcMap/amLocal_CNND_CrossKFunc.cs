@@ -538,16 +538,16 @@ namespace SNAP_ArcMap
                     return false;
                 }
 
-                int i1 = 0, i2 = 0;
+                int intType_Basic = 0, intType_NonBasic = 0;
                 switch (m_DMType)
                 {
                     case DistanceMethodTypeForTwoLyr.LocalCNND:
-                        i1 = 0;
-                        i2 = 1;
+                        intType_Basic = 0;
+                        intType_NonBasic = 1;
                         break;
                     case DistanceMethodTypeForTwoLyr.LocalCrossKFunction:
-                        i1 = 0;
-                        i2 = 1;
+                        intType_Basic = 0;
+                        intType_NonBasic = 1;
                         break;
                     default:
                         return false;
@@ -555,7 +555,7 @@ namespace SNAP_ArcMap
 
                 pSBar.StepProgressBar();
                 pSBar.set_Message(0, SNAP_ArcMap.Properties.Resources.MSG_167);
-                if (!cmmnArcMap.SetPoint(m_strBasicPoint_Layer, m_strBasicPoint_GroupNoField, m_dblBasicPoint_Buffer, m_pMap, pSNAPLib, i1, null)) return false;
+                if (!cmmnArcMap.SetPoint(m_strBasicPoint_Layer, m_strBasicPoint_GroupNoField, m_dblBasicPoint_Buffer, m_pMap, pSNAPLib, intType_Basic, null)) return false;
 
                 switch (m_DMType)
                 {
@@ -574,7 +574,7 @@ namespace SNAP_ArcMap
 
                         pSBar.StepProgressBar();
                         pSBar.set_Message(0, SNAP_ArcMap.Properties.Resources.MSG_168);
-                        if (!cmmnArcMap.SetPoint(m_strNonBasicPoint_Layer, m_strNonBasicPoint_GroupNoField, m_dblNonBasicPoint_Buffer , m_pMap, pSNAPLib, i2, null)) return false;
+                        if (!cmmnArcMap.SetPoint(m_strNonBasicPoint_Layer, m_strNonBasicPoint_GroupNoField, m_dblNonBasicPoint_Buffer , m_pMap, pSNAPLib, intType_NonBasic, null)) return false;
 
                         Execute Invoke1;
                         Output Invoke2, Invoke3;
@@ -612,7 +612,7 @@ namespace SNAP_ArcMap
                         pSBar.StepProgressBar();
                         pSBar.set_Message(0, SNAP_ArcMap.Properties.Resources.MSG_168);
 
-                        if (!cmmnArcMap.SetPoint(m_strNonBasicPoint_Layer, m_strNonBasicPoint_GroupNoField, m_dblNonBasicPoint_Buffer, m_pMap, pSNAPLib, i2, null)) return false;
+                        if (!cmmnArcMap.SetPoint(m_strNonBasicPoint_Layer, m_strNonBasicPoint_GroupNoField, m_dblNonBasicPoint_Buffer, m_pMap, pSNAPLib, intType_NonBasic, null)) return false;
 
                         Execute2 Invoke21;
                         Output Invoke22, Invoke23, Invoke24;
