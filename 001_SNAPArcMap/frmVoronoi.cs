@@ -36,7 +36,7 @@ namespace SNAP_ArcMap
 		{
 
 			//入力チェック
-			bool flag;
+			bool result;
 			double buf = 0;
 			if (txtBasicPoint_Buffer.Text.Trim() != "")
 			{
@@ -47,8 +47,8 @@ namespace SNAP_ArcMap
 			}
 			m_Voronoi.BasicPoint_Buffer = buf;
 
-			string str1 = txtMaxDistance.Text.Trim();
-			if (str1 != "")
+			string maxDistance = txtMaxDistance.Text.Trim();
+			if (maxDistance != "")
 			{
 				double val = -1;
 				if (cmmnFunction.CheckTextBoxOfNumber(ref val, txtMaxDistance, true) == false)
@@ -59,7 +59,7 @@ namespace SNAP_ArcMap
 			}
 
 			//ボロノイ図の頂点を出力
-			string str2 = "", str3 = "";
+			string f1_dir = "", f1_file = "";
 			string fullpath2 = txtOutputPath2.Text.Trim();
 			string f2_dir = "";
 			string f2_file = "";
@@ -78,8 +78,8 @@ namespace SNAP_ArcMap
 					return;
 				}
 
-				flag = cmmnFunction.GetDirAndFileName(fullpath2, ref f2_dir, ref f2_file, true);
-				if (flag == false)
+				result = cmmnFunction.GetDirAndFileName(fullpath2, ref f2_dir, ref f2_file, true);
+				if (result == false)
 				{
 					return;
 				}
@@ -100,12 +100,12 @@ namespace SNAP_ArcMap
 				return;
 			}
 
-			flag = cmmnFunction.GetDirAndFileName(fullpath1, ref str2, ref str3, true);
-			if (flag == false)
+			result = cmmnFunction.GetDirAndFileName(fullpath1, ref f1_dir, ref f1_file, true);
+			if (result == false)
 			{
 				return;
 			}
-			if (str2 == f2_dir && str3 == f2_file)
+			if (f1_dir == f2_dir && f1_file == f2_file)
 			{
 				System.Windows.Forms.MessageBox.Show(
 					SNAP_ArcMap.Properties.Resources.MSG_51,
@@ -115,8 +115,8 @@ namespace SNAP_ArcMap
 				return;
 			}
 
-			m_Voronoi.Dir1 = str2;
-			m_Voronoi.FileName1 = str3;
+			m_Voronoi.Dir1 = f1_dir;
+			m_Voronoi.FileName1 = f1_file;
 			m_Voronoi.Output_Node = chkNode.Checked;
 			m_Voronoi.Output_AccessPoint = chkAccessPoint.Checked;
 			m_Voronoi.Output_BoundaryPoint = chkBoundaryPoint.Checked;
@@ -169,13 +169,13 @@ namespace SNAP_ArcMap
 			//出力ファイルダイアログ
 			if (svFileDlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
 			{
-				string str = svFileDlg.FileName;
-				string str2 = svFileDlg.FileNames[0];
-				string str1 = str.Substring(0, str.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
-				txtOutputPath1.Text = str;
+				string fullpath = svFileDlg.FileName;
+				string firstFile = svFileDlg.FileNames[0];
+				string dir = fullpath.Substring(0, fullpath.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
+				txtOutputPath1.Text = fullpath;
 
 				//デフォルトパス記録
-				pReg.SetDefaultPath(str1);
+				pReg.SetDefaultPath(dir);
 				pReg.SetDefaultKey();
 			}
 
@@ -199,13 +199,13 @@ namespace SNAP_ArcMap
 			//出力ファイルダイアログ
 			if (svFileDlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
 			{
-				string str = svFileDlg.FileName;
-				string str2 = svFileDlg.FileNames[0];
-				string str1 = str.Substring(0, str.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
-				txtOutputPath2.Text = str;
+				string fullpath = svFileDlg.FileName;
+				string firstFile = svFileDlg.FileNames[0];
+				string dir = fullpath.Substring(0, fullpath.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
+				txtOutputPath2.Text = fullpath;
 
 				//デフォルトパス記録
-				pReg.SetDefaultPath(str1);
+				pReg.SetDefaultPath(dir);
 				pReg.SetDefaultKey();
 			}
 			pReg.CloseSubKey();
