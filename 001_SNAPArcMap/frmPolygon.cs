@@ -193,7 +193,7 @@ namespace SNAP_ArcMap
         }
         private void btnExecute_Click(object sender, EventArgs e)
         {
-            Boolean flag;
+            Boolean result;
 
             string OutPath1 = this.txtOutputPath1.Text.Trim();
             if (OutPath1 == "")
@@ -205,7 +205,7 @@ namespace SNAP_ArcMap
             }
             string Dir1 = "";
             string FileName1 = "";
-            flag = SNAP_ArcMap.cmmnFunction.GetDirAndFileName(OutPath1, ref Dir1, ref FileName1, true); ; if (flag == false)
+            result = SNAP_ArcMap.cmmnFunction.GetDirAndFileName(OutPath1, ref Dir1, ref FileName1, true); ; if (result == false)
             {
                 return;
             }
