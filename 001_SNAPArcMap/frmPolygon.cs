@@ -205,7 +205,8 @@ namespace SNAP_ArcMap
             }
             string Dir1 = "";
             string FileName1 = "";
-            result = SNAP_ArcMap.cmmnFunction.GetDirAndFileName(OutPath1, ref Dir1, ref FileName1, true); ; if (result == false)
+            result = SNAP_ArcMap.cmmnFunction.GetDirAndFileName(OutPath1, ref Dir1, ref FileName1, true);
+            if (result == false)
             {
                 return;
             }
