@@ -2,8 +2,6 @@ using ESRI.ArcGIS.Framework;
 
 namespace SNAP_ArcMap
 {
-    // 1. POINT SHAPEFILES
-
     public interface IRandomPoint : INetwork
     {
         int RandomPointCount { get; set; }
