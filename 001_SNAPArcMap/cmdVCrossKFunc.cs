@@ -108,9 +108,9 @@ namespace SNAP_ArcMap
         {
             using (ICNND_CrossKFunc cnnd_crosskfunc = new amCNND_CrossKFunc(m_application, DistanceMethodTypeForTwoLyr.VCrossKFunction))
             {
-                using (frmCNND_CrossKFunc frmCNND_ClusterPVM = new frmCNND_CrossKFunc(cnnd_crosskfunc))
+                using (frmCNND_CrossKFunc frmVCrossKFunc = new frmCNND_CrossKFunc(cnnd_crosskfunc))
                 {
-                    frmCNND_ClusterPVM.ShowDialog();
+                    frmVCrossKFunc.ShowDialog();
                 }
             }                
         }
