@@ -301,8 +301,7 @@ namespace SNAP_ArcMap
             pFeatureBuffer.set_Value(intFieldIndx[6], (object)long.Parse(aryData[6]));
             pFeatureBuffer.set_Value(intFieldIndx[7], (object)double.Parse(aryData[7], CultureInfo.InvariantCulture));
             pFeatureBuffer.set_Value(intFieldIndx[8], (object)double.Parse(aryData[8], CultureInfo.InvariantCulture));
-            int intTempSgtCnt = int.Parse(aryData[9]);
-            pFeatureBuffer.set_Value(intFieldIndx[9], (object)(intTempSgtCnt));
+            pFeatureBuffer.set_Value(intFieldIndx[9], (object)int.Parse(aryData[9]));
 
             return true;
         }
