@@ -373,7 +373,7 @@ namespace SNAP_ArcMap
                 //when it putting color MinimumBreak will be used.
                 if (blIsZERO)
                 {
-                    pCBR.MinimumBreak = (double)0;
+                    pCBR.MinimumBreak = 0;
                 }
                 // Laying color (gradation) 
                 IRgbColor pRgbColor1 = new RgbColorClass();
