@@ -8,16 +8,15 @@ public partial class SNAPLib : IDisposable
 	public unsafe SNAPLib()
 	{
 		PSSNAP* ptr = (PSSNAP*)CppRuntime.@new(144u);
-		PSSNAP* pssnap;
 		try
 		{
 			if (ptr != null)
 			{
-				pssnap = PSSNAP.Construct(ptr);
+				this.PSSNAP_ = PSSNAP.Construct(ptr);
 			}
 			else
 			{
-				pssnap = null;
+				this.PSSNAP_ = null;
 			}
 		}
 		catch
@@ -25,7 +24,6 @@ public partial class SNAPLib : IDisposable
 			CppRuntime.delete((void*)ptr);
 			throw;
 		}
-		this.PSSNAP_ = pssnap;
 	}
 	public unsafe bool SetBoundary(double dblLeft, double dblRight, double dblBottom, double dblTop, double dblLow, double dblHigh, double dblVertexTolerance)
 	{
