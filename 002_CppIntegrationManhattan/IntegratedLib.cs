@@ -7,12 +7,12 @@ public partial class SNAPLib : IDisposable
 {
 	public unsafe SNAPLib()
 	{
-		PSSNAP* ptr = (PSSNAP*)CppRuntime.@new(144u);
+		PSSNAP* pPSSNAP = (PSSNAP*)CppRuntime.@new(144u);
 		try
 		{
-			if (ptr != null)
+			if (pPSSNAP != null)
 			{
-				this.PSSNAP_ = PSSNAP.Construct(ptr);
+				this.PSSNAP_ = PSSNAP.Construct(pPSSNAP);
 			}
 			else
 			{
@@ -21,7 +21,7 @@ public partial class SNAPLib : IDisposable
 		}
 		catch
 		{
-			CppRuntime.delete((void*)ptr);
+			CppRuntime.delete((void*)pPSSNAP);
 			throw;
 		}
 	}
