@@ -236,7 +236,7 @@ namespace SNAP_ArcMap
 						case DialogResult.No:
 							pTopology.CheckNetwork_ClassifyNetwork();
 							shpSegment c_shpSgt = new shpSegment(m_strDir1, m_strFileNameWarning, pTopology);
-							if (!c_shpSgt.Create(clsmthDefValue.PointTypeForSegment.A0)) return false;
+							if (!c_shpSgt.Create(clsmthDefValue.PointTypeForSegment.Location)) return false;
 							sBar.StepProgressBar();
                             sBar.set_Message(0, Resources.MSG_206);
 							c_shpSgt.AddLayer("AcsPntID",m_pMxDocument,

@@ -10,7 +10,7 @@ namespace SNAP_ArcMap
         /// </summary>
         public static class PointTypeForSegment
         {
-            public const int A0 = 0;
+            public const int Location = 0;
         }
     }
 }
