@@ -308,8 +308,8 @@ namespace SNAP_ArcMap
         public bool Excecute()
         {
             IStatusBar pStatusBar = m_pApp.StatusBar;
-            IStepProgressor pSetpProgressor = pStatusBar.ProgressBar;
-            pSetpProgressor.Position = 0;
+            IStepProgressor pStepProgressor = pStatusBar.ProgressBar;
+            pStepProgressor.Position = 0;
 
             SNAPLib.SNAPLib pSNAPLib = new SNAPLib.SNAPLib();
 

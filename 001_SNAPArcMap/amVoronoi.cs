@@ -352,8 +352,8 @@ namespace SNAP_ArcMap
             }
 
             IStatusBar pStatusBar = m_pApp.StatusBar;
-            IStepProgressor pSetpProgressor = pStatusBar.ProgressBar;
-            pSetpProgressor.Position = 0;
+            IStepProgressor pStepProgressor = pStatusBar.ProgressBar;
+            pStepProgressor.Position = 0;
 
             SNAPLib.SNAPLib pSNAPLib = new SNAPLib.SNAPLib();
 
