@@ -114,10 +114,10 @@ namespace SNAP_ArcMap
             string strExt;
 
             aryFileName = System.IO.Directory.GetFiles(strDir, strFileName1 + ".*");
-            foreach (string strDelFilePath in aryFileName)
+            foreach (string strFilePath in aryFileName)
             {
-                strExt = strDelFilePath.Substring(strDir.Length + strFileName1.Length);
-                System.IO.File.Copy(strDelFilePath, strDir + strFileName2 + strExt);
+                strExt = strFilePath.Substring(strDir.Length + strFileName1.Length);
+                System.IO.File.Copy(strFilePath, strDir + strFileName2 + strExt);
             }
         }
 
