@@ -121,11 +121,11 @@ namespace SNAP_ArcMap
 
         private void btnSave1_Click(object sender, System.EventArgs e)
         {
-            TSControlRegister.PSControlRegister button1;
-            button1 = new TSControlRegister.PSControlRegister();
-            button1.OpenSubKey();
+            TSControlRegister.PSControlRegister m_PSControlRegister;
+            m_PSControlRegister = new TSControlRegister.PSControlRegister();
+            m_PSControlRegister.OpenSubKey();
             string DefaultPath; //DefaultKey
-            DefaultPath = button1.GetDefaultKey();
+            DefaultPath = m_PSControlRegister.GetDefaultKey();
 
             svFileDlg.FileName = pvDefaultFileName;
             svFileDlg.InitialDirectory = DefaultPath;
@@ -140,10 +140,10 @@ namespace SNAP_ArcMap
                 strDir = strOutputPath.Substring(0, strOutputPath.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
                 txtOutputPath1.Text = strOutputPath;
 
-                button1.SetDefaultPath(strDir);
-                button1.SetDefaultKey();
+                m_PSControlRegister.SetDefaultPath(strDir);
+                m_PSControlRegister.SetDefaultKey();
             }
-            button1.CloseSubKey();
+            m_PSControlRegister.CloseSubKey();
         }
         
     }
