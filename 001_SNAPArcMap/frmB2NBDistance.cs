@@ -376,7 +376,7 @@ namespace SNAP_ArcMap
             if (this.svFileDlg.ShowDialog() == DialogResult.OK)
             {
                 string strFilename = this.svFileDlg.FileName;
-                string FolderName1 = this.svFileDlg.FileNames[0];
+                string FileName1 = this.svFileDlg.FileNames[0];
                 string strFolderName;
 
                 int index = strFilename.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
