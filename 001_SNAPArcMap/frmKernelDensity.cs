@@ -64,28 +64,28 @@ namespace SNAP_ArcMap
         }
         private void btnExecute_Click(object sender, EventArgs e)
         {
-            Boolean flag;
-            double d = 0;
+            Boolean blnResult;
+            double dblBuffer = 0;
             string t = this.txtBasicPoint_Buffer.Text.Trim();
             if (t != "") 
             {
-                flag = SNAP_ArcMap.cmmnFunction.CheckTextBoxOfNumber(ref d, this.txtBasicPoint_Buffer, false);
-                if (flag == false)
+                blnResult = SNAP_ArcMap.cmmnFunction.CheckTextBoxOfNumber(ref dblBuffer, this.txtBasicPoint_Buffer, false);
+                if (blnResult == false)
                 {
                     return;
                 }
             }
-            m_KernelDensity.BasicPoint_Buffer = d;
+            m_KernelDensity.BasicPoint_Buffer = dblBuffer;
 
             double BW = 1;
-            flag = SNAP_ArcMap.cmmnFunction.CheckTextBoxOfNumber(ref BW, this.txtBandWidth, true); if (flag == false)
+            blnResult = SNAP_ArcMap.cmmnFunction.CheckTextBoxOfNumber(ref BW, this.txtBandWidth, true); if (blnResult == false)
             {
                 return;
             }
             m_KernelDensity.BandWidth = BW;
 
             double CW = 1;
-            flag = SNAP_ArcMap.cmmnFunction.CheckTextBoxOfNumber(ref CW, this.txtCellWidth, true); if (flag == false)
+            blnResult = SNAP_ArcMap.cmmnFunction.CheckTextBoxOfNumber(ref CW, this.txtCellWidth, true); if (blnResult == false)
             {
                 return;
             }
@@ -98,7 +98,7 @@ namespace SNAP_ArcMap
             string FileName2 = "";
             if (OutPath2 != "")
             {
-                flag = SNAP_ArcMap.cmmnFunction.GetDirAndFileName(OutPath2, ref Dir2, ref FileName2, true); if (flag == false)
+                blnResult = SNAP_ArcMap.cmmnFunction.GetDirAndFileName(OutPath2, ref Dir2, ref FileName2, true); if (blnResult == false)
                 {
                     return;
                 }
@@ -116,7 +116,7 @@ namespace SNAP_ArcMap
             }
             string Dir1 = "";
             string FileName1 = "";
-            flag = SNAP_ArcMap.cmmnFunction.GetDirAndFileName(OutPath1, ref Dir1, ref FileName1, true); ; if (flag == false)
+            blnResult = SNAP_ArcMap.cmmnFunction.GetDirAndFileName(OutPath1, ref Dir1, ref FileName1, true); ; if (blnResult == false)
             {
                 return;
             }
