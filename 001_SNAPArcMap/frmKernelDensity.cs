@@ -66,8 +66,7 @@ namespace SNAP_ArcMap
         {
             Boolean blnResult;
             double dblBuffer = 0;
-            string t = this.txtBasicPoint_Buffer.Text.Trim();
-            if (t != "") 
+            if (this.txtBasicPoint_Buffer.Text.Trim() != "") 
             {
                 blnResult = SNAP_ArcMap.cmmnFunction.CheckTextBoxOfNumber(ref dblBuffer, this.txtBasicPoint_Buffer, false);
                 if (blnResult == false)
