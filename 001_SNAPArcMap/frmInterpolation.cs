@@ -38,7 +38,7 @@ namespace SNAP_ArcMap
             InitializeComponent();
         }
 
-        public frmInterpolation(IInterpolation interpolation) : base((IBasicPoint)interpolation)
+        public frmInterpolation(IInterpolation interpolation) : base(interpolation)
         {
             InitializeComponent();
             this.mInterpolation = interpolation;
