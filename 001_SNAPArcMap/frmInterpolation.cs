@@ -100,7 +100,7 @@ namespace SNAP_ArcMap
 
 
             //** Interpolation **//
-            if (cboInterpolationType.SelectedIndex < 2)
+            if (cboInterpolationType.SelectedIndex < cmmnSNAP.INTERPOLATE_IDW)
             {
                 double dblBandWidth = 1;
                 if (!cmmnFunction.CheckTextBoxOfNumber(ref dblBandWidth, this.txtBandWidth, true)) return;
@@ -112,7 +112,7 @@ namespace SNAP_ArcMap
             this.mInterpolation.CellWidth = dblCellWidth;
 
             //** Spatial Stationality Analysis **//;
-            if (cboInterpolationType.SelectedIndex == 2)
+            if (cboInterpolationType.SelectedIndex == cmmnSNAP.INTERPOLATE_IDW)
             {
                 double dblRambda = 0;
                 int intCnt = 1;
@@ -205,7 +205,7 @@ namespace SNAP_ArcMap
             this.txtRambda.Enabled = true;
             this.txtSamplePointCount.Enabled = true;
             
-            if (cboInterpolationType.SelectedIndex < 2)
+            if (cboInterpolationType.SelectedIndex < cmmnSNAP.INTERPOLATE_IDW)
             {
                 this.txtRambda.Enabled = false;
                 this.txtSamplePointCount.Enabled = false;
