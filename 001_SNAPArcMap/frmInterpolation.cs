@@ -231,13 +231,13 @@ namespace SNAP_ArcMap
 
             if (svFileDlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
-                string fileNames = svFileDlg.FileName;
+                string filePath = svFileDlg.FileName;
                 string selectedFileName1 = svFileDlg.FileNames[0];
-                string filePath = fileNames.Substring(0, fileNames.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
+                string folderPath = filePath.Substring(0, filePath.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
 
 
-                this.txtOutputPath1.Text = fileNames;
-                rgstry.SetDefaultPath(filePath);
+                this.txtOutputPath1.Text = filePath;
+                rgstry.SetDefaultPath(folderPath);
                 rgstry.SetDefaultKey();
 
             }
@@ -257,13 +257,13 @@ namespace SNAP_ArcMap
 
             if (svFileDlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
-                string fileNames = svFileDlg.FileName;
+                string filePath = svFileDlg.FileName;
                 string selectedFileName1 = svFileDlg.FileNames[0];
-                string filePath = fileNames.Substring(0, fileNames.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
+                string folderPath = filePath.Substring(0, filePath.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
 
 
-                this.txtOutputPath2.Text = fileNames;
-                rgstry.SetDefaultPath(filePath);
+                this.txtOutputPath2.Text = filePath;
+                rgstry.SetDefaultPath(folderPath);
                 rgstry.SetDefaultKey();
             }
             rgstry.CloseSubKey();
