@@ -20,12 +20,12 @@ namespace SNAP_ArcMap
 
 
             //Setting of default output path
-            TSControlRegister.PSControlRegister m_PSControlRegister;
-            m_PSControlRegister = new TSControlRegister.PSControlRegister();
-            m_PSControlRegister.OpenSubKey();
+            TSControlRegister.PSControlRegister pPSControlRegister;
+            pPSControlRegister = new TSControlRegister.PSControlRegister();
+            pPSControlRegister.OpenSubKey();
             string DefaultPath; //DefaultKey
-            DefaultPath = m_PSControlRegister.GetDefaultKey();
-            m_PSControlRegister.CloseSubKey();
+            DefaultPath = pPSControlRegister.GetDefaultKey();
+            pPSControlRegister.CloseSubKey();
             txtOutputPath1.Text = DefaultPath + System.IO.Path.DirectorySeparatorChar + pvDefaultFileName + ".csv";
         }
 
@@ -121,11 +121,11 @@ namespace SNAP_ArcMap
 
         private void btnSave1_Click(object sender, System.EventArgs e)
         {
-            TSControlRegister.PSControlRegister m_PSControlRegister;
-            m_PSControlRegister = new TSControlRegister.PSControlRegister();
-            m_PSControlRegister.OpenSubKey();
+            TSControlRegister.PSControlRegister pPSControlRegister;
+            pPSControlRegister = new TSControlRegister.PSControlRegister();
+            pPSControlRegister.OpenSubKey();
             string DefaultPath; //DefaultKey
-            DefaultPath = m_PSControlRegister.GetDefaultKey();
+            DefaultPath = pPSControlRegister.GetDefaultKey();
 
             svFileDlg.FileName = pvDefaultFileName;
             svFileDlg.InitialDirectory = DefaultPath;
@@ -140,10 +140,10 @@ namespace SNAP_ArcMap
                 strDir = strOutputPath.Substring(0, strOutputPath.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
                 txtOutputPath1.Text = strOutputPath;
 
-                m_PSControlRegister.SetDefaultPath(strDir);
-                m_PSControlRegister.SetDefaultKey();
+                pPSControlRegister.SetDefaultPath(strDir);
+                pPSControlRegister.SetDefaultKey();
             }
-            m_PSControlRegister.CloseSubKey();
+            pPSControlRegister.CloseSubKey();
         }
         
     }
